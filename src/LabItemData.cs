@@ -1,0 +1,7 @@
+public class LabItemData 
+{
+	public int EquipID;
+	public ulong UnLockPrice;
+
+	public LabItemData () { }
+}
