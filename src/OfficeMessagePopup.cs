@@ -75,7 +75,7 @@ public class OfficeMessagePopup : MonoBehaviour
         RecipeData right = RecipeTable.GetDataID(iItemID);
         if (right != null)
         {
-            lGainTime = right.Time;
+            lGainTime = (long)right.Time;
         }
 
         // The start time is stored as DateTime binary. Remaining seconds are the recipe time minus

@@ -15,7 +15,7 @@ public class SceneShop : MonoBehaviour
 	public Text	textAdWatchGemExplanation;
 	public InventionPlacement	mInventionPlacement;
 	public UnityAdsScript		mUnitAdScript;
-	GoogleMobileAdsScript		mGooglMobileAds;
+	public GoogleMobileAdsScript	mGooglMobileAds;
 	public UnderConstructionObject	mUnderConstructionObject;
 
 	public Text	textFreeMovieCount;

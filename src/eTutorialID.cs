@@ -1,0 +1,56 @@
+/// <summary>
+/// SceneGameTutorial's names for the steps of TUTORIAL_GAME_SEQUENCE (ManagementTutorial.cs). The
+/// numbers in the names are not the order: a step moves on to its value + 1, which is the next
+/// step of TUTORIAL_GAME_SEQUENCE.
+/// </summary>
+public static class eTutorialID
+{
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_None = TUTORIAL_GAME_SEQUENCE.none;
+
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_03001 = TUTORIAL_GAME_SEQUENCE.phase_game_001;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_03002 = TUTORIAL_GAME_SEQUENCE.phase_game_002;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_03003 = TUTORIAL_GAME_SEQUENCE.phase_game_003;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_03021 = TUTORIAL_GAME_SEQUENCE.phase_game_004;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_03004 = TUTORIAL_GAME_SEQUENCE.phase_game_005;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_03005 = TUTORIAL_GAME_SEQUENCE.phase_game_006;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_03006 = TUTORIAL_GAME_SEQUENCE.phase_game_007;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_03007 = TUTORIAL_GAME_SEQUENCE.phase_game_008;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_03008 = TUTORIAL_GAME_SEQUENCE.phase_game_009;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_03009 = TUTORIAL_GAME_SEQUENCE.phase_game_010;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_03010 = TUTORIAL_GAME_SEQUENCE.phase_game_011;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_03011 = TUTORIAL_GAME_SEQUENCE.phase_game_012;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_03012 = TUTORIAL_GAME_SEQUENCE.phase_game_013;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_03013 = TUTORIAL_GAME_SEQUENCE.phase_game_014;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_03014 = TUTORIAL_GAME_SEQUENCE.phase_game_015;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_03015 = TUTORIAL_GAME_SEQUENCE.phase_game_016;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_03016 = TUTORIAL_GAME_SEQUENCE.phase_game_017;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_03017 = TUTORIAL_GAME_SEQUENCE.phase_game_018;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_03018 = TUTORIAL_GAME_SEQUENCE.phase_game_019;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_03019 = TUTORIAL_GAME_SEQUENCE.phase_game_020;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_03020 = TUTORIAL_GAME_SEQUENCE.phase_game_021;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_03025 = TUTORIAL_GAME_SEQUENCE.phase_game_022;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_03024 = TUTORIAL_GAME_SEQUENCE.phase_game_023;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_03023 = TUTORIAL_GAME_SEQUENCE.phase_game_024;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_03022 = TUTORIAL_GAME_SEQUENCE.phase_game_025;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_03026 = TUTORIAL_GAME_SEQUENCE.phase_game_026;
+
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_06001 = TUTORIAL_GAME_SEQUENCE.phase_office_001;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_06002 = TUTORIAL_GAME_SEQUENCE.phase_office_002;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_06003 = TUTORIAL_GAME_SEQUENCE.phase_office_003;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_06004 = TUTORIAL_GAME_SEQUENCE.phase_office_004;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_06005 = TUTORIAL_GAME_SEQUENCE.phase_office_005;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_06006 = TUTORIAL_GAME_SEQUENCE.phase_office_006;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_06007 = TUTORIAL_GAME_SEQUENCE.phase_office_007;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_06008 = TUTORIAL_GAME_SEQUENCE.phase_office_008;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_06009 = TUTORIAL_GAME_SEQUENCE.phase_office_009;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_06010 = TUTORIAL_GAME_SEQUENCE.phase_office_010;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_06011 = TUTORIAL_GAME_SEQUENCE.phase_office_011;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_06012 = TUTORIAL_GAME_SEQUENCE.phase_office_012;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_06013 = TUTORIAL_GAME_SEQUENCE.phase_office_013;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_06014 = TUTORIAL_GAME_SEQUENCE.phase_office_014;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_06015 = TUTORIAL_GAME_SEQUENCE.phase_office_015;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_06016 = TUTORIAL_GAME_SEQUENCE.phase_office_016;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_06017 = TUTORIAL_GAME_SEQUENCE.phase_office_017;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_06018 = TUTORIAL_GAME_SEQUENCE.phase_office_018;
+	public const TUTORIAL_GAME_SEQUENCE eTutorialID_06019 = TUTORIAL_GAME_SEQUENCE.phase_office_019;
+}

@@ -1,0 +1,90 @@
+// Stand-in for the game's Unity scene files: each scene's root scripts, and the few facts the placeholder rule cannot guess.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public static class SceneTable
+{
+	// Nothing in the code loads the first scene by name; it is the one the player starts with.
+	public const string FirstScene = "SceneLoading";
+
+	// One active root object per script, named after it. The other parts hang off their fields (placeholder rule).
+	static readonly Dictionary<string, Type[]> s_Roots = new Dictionary<string, Type[]>
+	{
+		{ FirstScene, new[] { typeof(SceneLoading) } },
+		// MyInputManager: MyGameManager.GetIM(), its Awake runs MyGameManager.Init(); GameController: GetGC(); OTSounds: OTSounds.instance.
+		{ "scene_main_lobby_last", new[] { typeof(MyInputManager), typeof(GameController), typeof(OTSounds) } },
+		{ "exit_scene", new[] { typeof(SceneExit) } },
+	};
+
+	public static void Install()
+	{
+		EngineHost.RootScriptTypes = new HashSet<Type>(s_Roots.Values.SelectMany(types => types));
+		EngineHost.SceneBuilder = Build;
+	}
+
+	static bool Build(string strScene)
+	{
+		Type[] roots;
+		if (!s_Roots.TryGetValue(strScene, out roots))
+			return false;
+
+		// The roots wake only once the facts are set, as a loaded scene holds its values before Awake.
+		List<GameObject> listRoot = new List<GameObject>();
+		foreach (Type type in roots)
+		{
+			GameObject pRoot = new GameObject(type.Name);
+			pRoot.SetActive(false);
+			pRoot.AddComponent(type);
+			listRoot.Add(pRoot);
+		}
+
+		if (strScene == FirstScene)
+			LoadingFacts(listRoot[0].GetComponent<SceneLoading>());
+		else if (strScene == "scene_main_lobby_last")
+			LobbyFacts(listRoot[1].GetComponent<GameController>(), listRoot[2].GetComponent<OTSounds>());
+
+		foreach (GameObject pRoot in listRoot)
+			pRoot.SetActive(true);
+		return true;
+	}
+
+	// The game server: the setting GAME_URL; without it a closed loopback port, so there is no server.
+	static string GameURL()
+	{
+		string strURL = Environment.GetEnvironmentVariable("GAME_URL");
+		if (string.IsNullOrEmpty(strURL))
+			return "http://127.0.0.1:9/";
+		return strURL.EndsWith("/") ? strURL : strURL + "/";
+	}
+
+	static void LoadingFacts(SceneLoading pLoading)
+	{
+		pLoading.pBundleChecker.GameURL = GameURL();
+		pLoading.mUseGuestDataPopup.gameObject.SetActive(false);
+	}
+
+	static void LobbyFacts(GameController pGC, OTSounds pSounds)
+	{
+		pGC.pCouponChecker.GameURL = GameURL();
+		// Popups start hidden (GameController.Update reads activeSelf; each Init shows its popup).
+		foreach (Component pPopup in new Component[] { pGC.mOptionPopup, pGC.mMessagePopup, pGC.mOfficeMessagePopup, pGC.mAlertLab, pGC.mAlertOffice, pGC.mLabOpen, pGC.mUseGuestDataPopup, pGC.mSaveCloudDataPopup, pGC.mLoadCloudDataPopup, pGC.mCouponPopup })
+			pPopup.gameObject.SetActive(false);
+		pGC.mCouponCheckLock.SetActive(false);
+		pGC.GameScene.NewMessage.pParentScene = pGC.GameScene.gameObject;
+		pGC.GameScene.ResultMessage.pParentScene = pGC.GameScene.gameObject;
+		// Items are clones of ItemPrefab; MyInputManager picks them through Physics2D by this tag.
+		pGC.GameScene.ItemPrefab.tag = "Item";
+		// SceneTutorial ends when a collider of this name is tapped.
+		pGC.TutorialScene.Stage_01_Select_Image.name = "FirstStart";
+		// 5 ClearItem slots in the stage result.
+		for (int i = 0; i < 5; i++)
+			pGC.GameScene.ResultMessage.listMakeItem.Add(pGC.GameScene.ResultMessage.ResultIconListScrollView.GetChild(i).gameObject);
+		// Tutorial highlights 0..44 (SceneGameTutorial.ShowTutorialStep), each with a tap area named NextCheck.
+		for (int i = 0; i < 45; i++)
+			pGC.GameTutorialScene.transformTutorialStep.GetChild(i).Find("NextCheck").GetComponent<BoxCollider2D>();
+		// The clips that new OTSound(name) plays.
+		pSounds.soundClips = new[] { "Unlock_Attach", "Wrong", "Combine", "StageClear" }.Select(strName => new OTSoundClip { name = strName, clip = Resources.Load<AudioClip>(strName) }).ToArray();
+	}
+}

@@ -1,0 +1,47 @@
+// Stand-in for the Unity engine: UnityEngine.Events, UnityEvent and UnityAction with runtime listeners.
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+
+	public delegate void UnityAction<T0>(T0 arg0);
+
+	public class UnityEvent
+	{
+		List<UnityAction> m_Calls = new List<UnityAction>();
+
+		public void AddListener(UnityAction call)
+		{
+			m_Calls.Add(call);
+		}
+
+		public void RemoveAllListeners()
+		{
+			m_Calls.Clear();
+		}
+
+		// Calls the listeners added before this call, in order.
+		public void Invoke()
+		{
+			foreach (UnityAction call in m_Calls.ToArray())
+				call();
+		}
+	}
+
+	public class UnityEvent<T0>
+	{
+		List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
+
+		public void AddListener(UnityAction<T0> call)
+		{
+			m_Calls.Add(call);
+		}
+
+		public void Invoke(T0 arg0)
+		{
+			foreach (UnityAction<T0> call in m_Calls.ToArray())
+				call(arg0);
+		}
+	}
+}
