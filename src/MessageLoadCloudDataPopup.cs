@@ -53,6 +53,12 @@ public class MessageLoadCloudDataPopup : MonoBehaviour
 
 				// Strings follow the loaded language, then the game goes back to the title.
 				MyGameManager.GetGC().RefreshLanguage(false);
+
+				// The music follows the loaded setting too.
+				if (MyGameManager.GetGI().GetBGM() == 1)
+					MyGameManager.GetGC().PlayLobbyBGM(true);
+				else
+					MyGameManager.GetGC().StopBGM();
 			}
 
 			MyGameManager.GetIM().TouchEnable();

@@ -26,7 +26,8 @@ static class Program
 			string strError = Run(parts[0], strRest);
 			if (strError != null)
 				Console.WriteLine("? " + strError);
-			if (parts[0] != "wait" && parts[0] != "tap" && parts[0] != "key")
+			// tap, key and wait play their own frames.
+			if (strError != null || (parts[0] != "wait" && parts[0] != "tap" && parts[0] != "key"))
 				EngineHost.Frame();
 		}
 	}
@@ -74,12 +75,25 @@ static class Program
 		return EngineHost.SceneObjects.Where(go => go.activeInHierarchy).ToArray();
 	}
 
-	// The active object of that name, else the one whose Text shows that text.
-	static GameObject FindObject(string strName)
+	// The active object of that name, else the one whose Text shows that text; "A/B/name" also asks for ancestors named A, then B.
+	static GameObject FindObject(string strPath)
 	{
-		GameObject[] objects = ActiveObjects();
+		string[] parts = strPath.Split('/');
+		string strName = parts[parts.Length - 1];
+		GameObject[] objects = ActiveObjects().Where(go => HasAncestors(go, parts)).ToArray();
 		return objects.FirstOrDefault(go => go.name == strName)
 			?? objects.FirstOrDefault(go => go.GetComponents<Text>().Any(t => t.text.Trim() == strName));
+	}
+
+	static bool HasAncestors(GameObject go, string[] parts)
+	{
+		int i = parts.Length - 2;
+		for (Transform t = go.transform.parent; t != null && i >= 0; t = t.parent)
+		{
+			if (t.name == parts[i])
+				i--;
+		}
+		return i < 0;
 	}
 
 	static string PathOf(GameObject go)

@@ -9,7 +9,7 @@ public static class SceneTable
 	// Nothing in the code loads the first scene by name; it is the one the player starts with.
 	public const string FirstScene = "SceneLoading";
 
-	// One active root object per script, named after it. The other parts hang off their fields (placeholder rule).
+	// One root object per script, named after it. The other parts hang off their fields (placeholder rule).
 	static readonly Dictionary<string, Type[]> s_Roots = new Dictionary<string, Type[]>
 	{
 		{ FirstScene, new[] { typeof(SceneLoading) } },
@@ -34,7 +34,7 @@ public static class SceneTable
 		List<GameObject> listRoot = new List<GameObject>();
 		foreach (Type type in roots)
 		{
-			GameObject pRoot = new GameObject(type.Name);
+			GameObject pRoot = EngineHost.NewSceneObject(type.Name);
 			pRoot.SetActive(false);
 			pRoot.AddComponent(type);
 			listRoot.Add(pRoot);
@@ -43,7 +43,7 @@ public static class SceneTable
 		if (strScene == FirstScene)
 			LoadingFacts(listRoot[0].GetComponent<SceneLoading>());
 		else if (strScene == "scene_main_lobby_last")
-			LobbyFacts(listRoot[1].GetComponent<GameController>(), listRoot[2].GetComponent<OTSounds>());
+			LobbyFacts(listRoot[0].GetComponent<MyInputManager>(), listRoot[1].GetComponent<GameController>(), listRoot[2].GetComponent<OTSounds>());
 
 		foreach (GameObject pRoot in listRoot)
 			pRoot.SetActive(true);
@@ -65,8 +65,12 @@ public static class SceneTable
 		pLoading.mUseGuestDataPopup.gameObject.SetActive(false);
 	}
 
-	static void LobbyFacts(GameController pGC, OTSounds pSounds)
+	static void LobbyFacts(MyInputManager pIM, GameController pGC, OTSounds pSounds)
 	{
+		// Nothing is picked or dragged at first.
+		UnityEngine.Object.DestroyImmediate(pIM.pPickingObject.gameObject);
+		UnityEngine.Object.DestroyImmediate(pIM.pDragObject.gameObject);
+		pIM.pPickingObject = pIM.pDragObject = null;
 		pGC.pCouponChecker.GameURL = GameURL();
 		// Popups start hidden (GameController.Update reads activeSelf; each Init shows its popup).
 		foreach (Component pPopup in new Component[] { pGC.mOptionPopup, pGC.mMessagePopup, pGC.mOfficeMessagePopup, pGC.mAlertLab, pGC.mAlertOffice, pGC.mLabOpen, pGC.mUseGuestDataPopup, pGC.mSaveCloudDataPopup, pGC.mLoadCloudDataPopup, pGC.mCouponPopup })
@@ -76,11 +80,33 @@ public static class SceneTable
 		pGC.GameScene.ResultMessage.pParentScene = pGC.GameScene.gameObject;
 		// Items are clones of ItemPrefab; MyInputManager picks them through Physics2D by this tag.
 		pGC.GameScene.ItemPrefab.tag = "Item";
+		// Ten item slots per page (2 columns, 5 rows) in each item view, the left view apart from the right one.
+		foreach (ViewCategoryItem pView in new[] { pGC.GameScene.LItemView, pGC.GameScene.RItemView })
+		{
+			for (int i = 0; i < 10; i++)
+				pView.m_listItemLocation.Add(new Vector3(i % 2 * 120 - 60, 240 - i / 2 * 120, 0));
+		}
+		pGC.GameScene.LItemView.transform.localPosition = new Vector3(-300, 0, 0);
+		pGC.GameScene.RItemView.transform.localPosition = new Vector3(300, 0, 0);
 		// SceneTutorial ends when a collider of this name is tapped.
 		pGC.TutorialScene.Stage_01_Select_Image.name = "FirstStart";
 		// 5 ClearItem slots in the stage result.
 		for (int i = 0; i < 5; i++)
-			pGC.GameScene.ResultMessage.listMakeItem.Add(pGC.GameScene.ResultMessage.ResultIconListScrollView.GetChild(i).gameObject);
+			pGC.GameScene.ResultMessage.listMakeItem.Add(pGC.GameScene.ResultMessage.ResultIconListScrollView.Find("Slot" + i).gameObject);
+		// The office list: 5 rows 200 apart, each a LabItemLine of 3 LabItems and their labels 1..15.
+		for (int i = 0; i < 5; i++)
+		{
+			Transform pRow = pGC.OfficeScene.ScrollRectSnap.panel.Find("Row" + i);
+			pRow.localPosition = new Vector3(0, -200 * i, 0);
+			LabItemLine pLine = pRow.GetComponent<LabItemLine>();
+			for (int n = 0; n < 3; n++)
+			{
+				pLine.listItem.Add(pRow.Find("Item" + n).GetComponent<LabItem>());
+				pLine.listText.Add(pRow.Find("Label" + n).GetComponent<UnityEngine.UI.Text>());
+				pLine.listText[n].text = (i * 3 + n + 1).ToString();
+			}
+			pGC.OfficeScene.ScrollRectSnap.listScrollItem.Add(pRow.gameObject);
+		}
 		// Tutorial highlights 0..44 (SceneGameTutorial.ShowTutorialStep), each with a tap area named NextCheck.
 		for (int i = 0; i < 45; i++)
 			pGC.GameTutorialScene.transformTutorialStep.GetChild(i).Find("NextCheck").GetComponent<BoxCollider2D>();

@@ -29,15 +29,12 @@ namespace UnityEngine
 	public struct Ray
 	{
 		Vector3 m_vOrigin;
-		Vector3 m_vDirection;
 
 		public Ray(Vector3 origin, Vector3 direction)
 		{
 			m_vOrigin = origin;
-			m_vDirection = direction;
 		}
 
-		public Vector3 origin { get { return m_vOrigin; } set { m_vOrigin = value; } }
-		public Vector3 direction { get { return m_vDirection; } set { m_vDirection = value; } }
+		public Vector3 origin { get { return m_vOrigin; } }
 	}
 }

@@ -203,6 +203,7 @@ namespace UnityEngine
 				Placeholders.Fill((MonoBehaviour)c);
 			if (go.activeInHierarchy)
 				Wake(c);
+			Placeholders.WakeWaiting();
 			return c;
 		}
 

@@ -12,6 +12,7 @@ namespace UnityEngine
 		internal bool m_bPlaceholder;	// made by the placeholder rule (or a blank prefab, or a clone of one)
 		internal bool m_bAsset;			// a prefab asset: not in the scene
 		internal bool m_bKeep;			// DontDestroyOnLoad
+		internal bool m_bWaiting;		// made by the placeholder rule, inactive until the fields of its tree are filled
 		string m_strTag = "Untagged";
 
 		public GameObject() : this("New Game Object")
@@ -42,7 +43,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (m_bAsset || m_bDestroyed || !m_bActiveSelf)
+				if (m_bAsset || m_bDestroyed || !m_bActiveSelf || m_bWaiting)
 					return false;
 				Transform pParent = m_pTransform.m_pParent;
 				return pParent == null || pParent.gameObject.activeInHierarchy;
@@ -71,7 +72,7 @@ namespace UnityEngine
 		public Component GetComponent(Type type)
 		{
 			Component c = FindComponent(type);
-			if (c == null && m_bPlaceholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && type != typeof(Component))
+			if (c == null && m_bPlaceholder && Placeholders.CanAdd(type))
 				c = AddComponent(type);
 			return c;
 		}
@@ -82,7 +83,7 @@ namespace UnityEngine
 			return c is T ? (T)c : default(T);
 		}
 
-		// Not called by the game; the Player lists components with it (no placeholder answers).
+		// The Player and the iTween stand-in list components with it: it adds no placeholder ones.
 		public T[] GetComponents<T>()
 		{
 			List<T> list = new List<T>();

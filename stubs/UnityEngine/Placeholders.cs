@@ -10,6 +10,7 @@ namespace UnityEngine
 	{
 		const int MaxDepth = 6;		// nesting of components made for fields; ends types whose fields need each other
 		static int s_iDepth;
+		static List<GameObject> s_listWaiting = new List<GameObject>();
 
 		internal static GameObject NewChild(GameObject parent, string name)
 		{
@@ -97,7 +98,7 @@ namespace UnityEngine
 				return NewChild(owner.gameObject, name);
 			if (typeof(Transform).IsAssignableFrom(t))
 				return NewChild(owner.gameObject, name).transform;
-			if (t.IsAbstract || t == typeof(Component))
+			if (t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour))
 				return null;
 			for (Transform p = owner.transform; p != null; p = p.parent)
 			{
@@ -105,9 +106,36 @@ namespace UnityEngine
 				if (found != null)
 					return found;
 			}
-			if ((EngineHost.RootScriptTypes != null && EngineHost.RootScriptTypes.Contains(t)) || s_iDepth >= MaxDepth)
+			if (!CanAdd(t) || (EngineHost.RootScriptTypes != null && EngineHost.RootScriptTypes.Contains(t)) || s_iDepth >= MaxDepth)
 				return null;
-			return NewChild(owner.gameObject, name).AddComponent(t);
+			GameObject child = NewChild(owner.gameObject, name);
+			child.m_bWaiting = true;
+			s_listWaiting.Add(child);
+			return child.AddComponent(t);
+		}
+
+		// A concrete component type a scene could hold.
+		internal static bool CanAdd(Type t)
+		{
+			return typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t != typeof(Component) && t != typeof(Behaviour)
+				&& t != typeof(MonoBehaviour) && !typeof(Transform).IsAssignableFrom(t);
+		}
+
+		// After the outermost fill: the objects made for component fields wake (Awake, OnEnable) once every field is set.
+		internal static void WakeWaiting()
+		{
+			while (s_iDepth == 0 && s_listWaiting.Count > 0)
+			{
+				List<GameObject> list = s_listWaiting;
+				s_listWaiting = new List<GameObject>();
+				foreach (GameObject go in list)
+				{
+					if (go.m_bDestroyed)
+						continue;
+					go.m_bWaiting = false;
+					EngineHost.ActiveChanged(go, false);
+				}
+			}
 		}
 	}
 }

@@ -211,7 +211,6 @@ namespace UnityEngine
 					m_pMaterial = (Material)Resources.Blank(typeof(Material), gameObject.name + " (Instance)");
 				return m_pMaterial;
 			}
-			set { m_pMaterial = value; }
 		}
 	}
 }

@@ -26,6 +26,7 @@ namespace UnityEngine
 		string m_strUrl;
 		string m_Error;
 		volatile bool m_IsDone;
+		Task m_Task;
 
 		public WWW(string url) : this(url, null)
 		{
@@ -34,7 +35,7 @@ namespace UnityEngine
 		public WWW(string url, WWWForm form)
 		{
 			m_strUrl = url;
-			Task.Run(() => Request(url, form));
+			m_Task = Task.Run(() => Request(url, form));
 		}
 
 		async Task Request(string url, WWWForm form)
@@ -55,9 +56,10 @@ namespace UnityEngine
 			m_IsDone = true;
 		}
 
-		public bool isDone { get { return m_IsDone; } }
+		// Frames are simulated, so a request ends within the frame that first asks (10 s at most).
+		public bool isDone { get { m_Task.Wait(10000); return m_IsDone; } }
 
-		public override bool keepWaiting { get { return !m_IsDone; } }
+		public override bool keepWaiting { get { return !isDone; } }
 
 		// Null on success.
 		public string error { get { return m_Error; } }
