@@ -6,7 +6,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
-static class Program
+public static class Program
 {
 	static void Main()
 	{
@@ -17,19 +17,25 @@ static class Program
 		string strLine;
 		while (!EngineHost.QuitRequested && (strLine = Console.ReadLine()) != null)
 		{
-			string[] parts = strLine.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
-			if (parts.Length == 0)
-				continue;
-			string strRest = parts.Length > 1 ? parts[1].Trim() : "";
-			if (parts[0] == "quit")
+			if (strLine.Trim() == "quit")
 				break;
-			string strError = Run(parts[0], strRest);
+			string strError = Command(strLine);
 			if (strError != null)
 				Console.WriteLine("? " + strError);
-			// tap, key and wait play their own frames.
-			if (strError != null || (parts[0] != "wait" && parts[0] != "tap" && parts[0] != "key"))
-				EngineHost.Frame();
 		}
+	}
+
+	// Does one typed command and plays at least one frame after it; returns what stopped it, or null.
+	public static string Command(string strLine)
+	{
+		string[] parts = strLine.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+		if (parts.Length == 0)
+			return null;
+		string strError = Run(parts[0], parts.Length > 1 ? parts[1].Trim() : "");
+		// tap, key and wait play their own frames.
+		if (strError != null || (parts[0] != "wait" && parts[0] != "tap" && parts[0] != "key"))
+			EngineHost.Frame();
+		return strError;
 	}
 
 	// Does one command; returns what stopped it, or null.
@@ -64,7 +70,7 @@ static class Program
 			EngineHost.Play(fSeconds);
 			return null;
 		case "show":
-			Show();
+			Console.Write(Show());
 			return null;
 		}
 		return "no command " + strCommand;
@@ -178,20 +184,22 @@ static class Program
 	}
 
 	// The screen: each active object with text, then the music playing.
-	static void Show()
+	public static string Show()
 	{
+		System.Text.StringBuilder pScreen = new System.Text.StringBuilder();
 		foreach (GameObject go in ActiveObjects())
 		{
 			foreach (Text pText in go.GetComponents<Text>())
 			{
 				if (pText.enabled && pText.text != "")
-					Console.WriteLine(PathOf(go) + ": " + pText.text);
+					pScreen.AppendLine(PathOf(go) + ": " + pText.text);
 			}
 		}
 		foreach (AudioSource pSource in ActiveObjects().SelectMany(go => go.GetComponents<AudioSource>()))
 		{
 			if (pSource.loop && pSource.isPlaying && pSource.clip != null)
-				Console.WriteLine("music: " + pSource.clip.name);
+				pScreen.AppendLine("music: " + pSource.clip.name);
 		}
+		return pScreen.ToString();
 	}
 }

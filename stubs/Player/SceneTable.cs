@@ -12,7 +12,8 @@ public static class SceneTable
 	// One root object per script, named after it. The other parts hang off their fields (placeholder rule).
 	static readonly Dictionary<string, Type[]> s_Roots = new Dictionary<string, Type[]>
 	{
-		{ FirstScene, new[] { typeof(SceneLoading) } },
+		// TableDataManager: its Awake loads the tables, the strings of the loading scene's popups first.
+		{ FirstScene, new[] { typeof(SceneLoading), typeof(TableDataManager) } },
 		// MyInputManager: MyGameManager.GetIM(), its Awake runs MyGameManager.Init(); GameController: GetGC(); OTSounds: OTSounds.instance.
 		{ "scene_main_lobby_last", new[] { typeof(MyInputManager), typeof(GameController), typeof(OTSounds) } },
 		{ "exit_scene", new[] { typeof(SceneExit) } },
