@@ -56,7 +56,7 @@ public class CouponChecker : MonoBehaviour {
 		}
 		else
         {
-			MyGameManager.GetGC().ShowMessageBox(1004, 93, 98);
+			MyGameManager.GetGC().ShowMessageBox(1007, 93, 98);
 			MyGameManager.GetGC().HideCouponBlock();
         }
 

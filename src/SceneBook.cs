@@ -113,8 +113,8 @@ public class SceneBook : MonoBehaviour
 	{
 		Vector3 localPos = Vector3.zero;
 		// Integer division gives the last page index. For example, 9 tabs with page size 4 gives
-		// max 2. 8 tabs also gives 2, so the last page can be empty.
-		iMaxScrollValue = CategoryTransformList.Count / iPageSize;
+		// max 2, and 8 tabs give 1.
+		iMaxScrollValue = (CategoryTransformList.Count - 1) / iPageSize;
 		for ( int i = 0; i < CategoryTransformList.Count; i++ )
 		{
 			localPos = CategoryTransformList[i].anchoredPosition;

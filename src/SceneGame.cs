@@ -330,14 +330,10 @@ public class SceneGame : MonoBehaviour
         LabCointText.text = text;
     }
 
-    /// <summary>
-    /// The setter adds the value to the current coins instead of replacing it, so setting 50 when
-    /// the value is 100 leaves 150.
-    /// </summary>
     public ulong GetCurrentLabCoin
     {
         get { return lCurrentCoin; }
-        set { lCurrentCoin += value; }
+        set { lCurrentCoin = value; }
     }
 
     /// <summary>
@@ -1273,6 +1269,7 @@ public class SceneGame : MonoBehaviour
             CombineResultItemData = CheckScreenItem(iCombineItemID);
         }
         else {
+            CombineResultItemData = null;
             MyGameManager.GetGI().AddMakeItem(iCombineItemID);
             MyGameManager.GetGI().GameInfoFileSave();
         }

@@ -39,16 +39,15 @@ public class SceneShop : MonoBehaviour
 
 	void Update()
 	{
-		// Counts down the ad cooldown; on reaching zero the free-movie reward waits until the next
-		// Init or watch sets it up again.
+		// Counts down the ad cooldown; on reaching zero the free movie can be played again.
 		if( bFreeMovieDelay == true )
 		{
 			fFreeMovieCount -= Time.deltaTime;
 			if( fFreeMovieCount <= 0f )
 			{
-				fFreeMovieCount = 15*60f;
+				fFreeMovieCount = 0f;
 				bFreeMovieDelay = false;
-				bShowFreeMovuePlay = false;
+				bShowFreeMovuePlay = true;
 			}
 			textFreeMovieCount.text = CommonClass.ToTimeString( fFreeMovieCount );
 		}

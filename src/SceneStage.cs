@@ -668,8 +668,8 @@ public class SceneStage : MonoBehaviour
 
     public void ClickNextArea()
     {
-        int iNextArea = MyGameManager.GetGI().GetNextAreaID();
-        if (!MyGameManager.GetGI().CheckNextAreaLock())
+        int iNextArea = MyGameManager.GetGI().GetCurrentAreaID() + 1;
+        if (MyGameManager.GetGI().GetStageInfo(iNextArea).StageStatus() >= (int)Constants.Stage.Start)
         {
             MyGameManager.GetGC().AreaEndDrag(iNextArea);
             MyGameManager.GameSave();

@@ -35,6 +35,7 @@ public class UnityAdsScript : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
+		_Showoptions.resultCallback = this.OnAdsShowResultCallBack;
 		string _gameId = null;
 
 		// The Android game ID is used on every platform.
@@ -52,9 +53,6 @@ public class UnityAdsScript : MonoBehaviour
 		{
 			_Debug.Log(string.Format("Initialize Unity Ads using Game ID {0} with Test Mode {1}.", _gameId, enableTestMode ? "enabled" : "disabled"));
 			Advertisement.Initialize(_gameId, enableTestMode);
-			// The result callback is attached only when this Start initializes Ads. Otherwise
-			// _Showoptions carries no callback.
-			_Showoptions.resultCallback = this.OnAdsShowResultCallBack;
 		}
 		else
 		{

@@ -123,6 +123,13 @@ public static class Program
 			return "no component type " + target[0];
 		Component pComponent = ActiveObjects().Where(go => target.Length == 1 || go.name == target[1])
 			.SelectMany(go => go.GetComponents<Component>()).FirstOrDefault(c => type.IsInstanceOfType(c));
+		// Else the one on the object showing that text (or "A/B/name"), or on its nearest ancestor: a row of a list.
+		if (pComponent == null && target.Length == 2)
+		{
+			GameObject pObject = FindObject(target[1]);
+			for (Transform t = pObject != null ? pObject.transform : null; t != null && pComponent == null; t = t.parent)
+				pComponent = t.gameObject.GetComponents<Component>().FirstOrDefault(c => type.IsInstanceOfType(c));
+		}
 		if (pComponent == null)
 			return "no active " + parts[0];
 

@@ -77,6 +77,8 @@ public static class SceneTable
 		foreach (Component pPopup in new Component[] { pGC.mOptionPopup, pGC.mMessagePopup, pGC.mOfficeMessagePopup, pGC.mAlertLab, pGC.mAlertOffice, pGC.mLabOpen, pGC.mUseGuestDataPopup, pGC.mSaveCloudDataPopup, pGC.mLoadCloudDataPopup, pGC.mCouponPopup })
 			pPopup.gameObject.SetActive(false);
 		pGC.mCouponCheckLock.SetActive(false);
+		// The shop's no-video message lies on its lock panel.
+		pGC.ShopScene.textShopLockMsg.transform.SetParent(pGC.ShopScene.mShopMovieLock.transform, false);
 		pGC.GameScene.NewMessage.pParentScene = pGC.GameScene.gameObject;
 		pGC.GameScene.ResultMessage.pParentScene = pGC.GameScene.gameObject;
 		// Items are clones of ItemPrefab; MyInputManager picks them through Physics2D by this tag.
@@ -91,10 +93,16 @@ public static class SceneTable
 		pGC.GameScene.RItemView.transform.localPosition = new Vector3(300, 0, 0);
 		// SceneTutorial ends when a collider of this name is tapped.
 		pGC.TutorialScene.Stage_01_Select_Image.name = "FirstStart";
+		// The lab and office menu buttons' first child is their locked caption card (SceneMain.Init, Checklab, CheckOffice).
+		foreach (int i in new[] { 1, 4 })
+			pGC.MainScene.Menu[i].transform.GetChild(0);
 		// 5 ClearItem slots in the stage result.
 		for (int i = 0; i < 5; i++)
 			pGC.GameScene.ResultMessage.listMakeItem.Add(pGC.GameScene.ResultMessage.ResultIconListScrollView.Find("Slot" + i).gameObject);
 		// The office list: 5 rows 200 apart, each a LabItemLine of 3 LabItems and their labels 1..15.
+		// The rows recycle as the list scrolls over the 60 slots (LabItem rows 0..59): 20 lines, the first shown line at most 15.
+		pGC.OfficeScene.ScrollRectSnap.bLoopScrolling = true;
+		pGC.OfficeScene.ScrollRectSnap.iMaxLine = 15;
 		for (int i = 0; i < 5; i++)
 		{
 			Transform pRow = pGC.OfficeScene.ScrollRectSnap.panel.Find("Row" + i);
@@ -102,12 +110,25 @@ public static class SceneTable
 			LabItemLine pLine = pRow.GetComponent<LabItemLine>();
 			for (int n = 0; n < 3; n++)
 			{
-				pLine.listItem.Add(pRow.Find("Item" + n).GetComponent<LabItem>());
+				LabItem pItem = pRow.Find("Item" + n).GetComponent<LabItem>();
+				pLine.listItem.Add(pItem);
 				pLine.listText.Add(pRow.Find("Label" + n).GetComponent<UnityEngine.UI.Text>());
 				pLine.listText[n].text = (i * 3 + n + 1).ToString();
+				// A slot shows one state group at a time (LabItem.SetLockState, SetRegItemState, SetGainState), each with its
+				// own texts and buttons; the collect button is on GainObject, shown when the earnings are ready.
+				foreach (Component pPart in new Component[] { pItem.TitleText, pItem.UnLockPrice, pItem.UnLockBtn })
+					pPart.transform.SetParent(pItem.Lock.transform);
+				foreach (Component pPart in new Component[] { pItem.ItemRegText, pItem.RegItemBtn })
+					pPart.transform.SetParent(pItem.NotHas.transform);
+				foreach (Component pPart in new Component[] { pItem.TimeText, pItem.GainPrice, pItem.Lap_Point, pItem.ChangeItemBtn, pItem.GainObject.transform })
+					pPart.transform.SetParent(pItem.Has.transform);
+				pItem.GainBtn.transform.SetParent(pItem.GainObject.transform);
 			}
 			pGC.OfficeScene.ScrollRectSnap.listScrollItem.Add(pRow.gameObject);
 		}
+		// A book tab's name is on its button.
+		CategoryItem pTab = pGC.BookScene.Book_Category.GetComponent<CategoryItem>();
+		pTab.IconName.transform.SetParent(pTab.CategoryButton.transform);
 		// Tutorial highlights 0..44 (SceneGameTutorial.ShowTutorialStep), each with a tap area named NextCheck.
 		for (int i = 0; i < 45; i++)
 			pGC.GameTutorialScene.transformTutorialStep.GetChild(i).Find("NextCheck").GetComponent<BoxCollider2D>();

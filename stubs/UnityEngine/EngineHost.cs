@@ -84,10 +84,17 @@ namespace UnityEngine
 					Call(mb, "Start", null);
 				}
 			}
+			// As Unity, a behaviour enabled during the updates first updates in the next frame.
+			List<MonoBehaviour> listUpdate = new List<MonoBehaviour>();
 			foreach (Component c in arr)
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
 				if (mb != null && mb.m_bStarted && Runs(mb))
+					listUpdate.Add(mb);
+			}
+			foreach (MonoBehaviour mb in listUpdate)
+			{
+				if (Runs(mb))
 					Call(mb, "Update", null);
 			}
 			foreach (Coroutine co in s_listCoroutines.ToArray())
@@ -143,6 +150,7 @@ namespace UnityEngine
 			QuitRequested = false;
 			Input.Clear();
 			Resources.ClearCache();
+			Advertisements.Advertisement.isInitialized = false;
 		}
 
 		public static void PressKey(KeyCode k)

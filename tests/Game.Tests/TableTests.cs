@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
 using Xunit;
 
 // The shipped Recipe and Stage tables (Resources/Table) against the rules the game fixes.
@@ -45,5 +48,35 @@ public class TableTests
 			}
 			Assert.Null(StageTable.GetStageData(iArea, 5));
 		}
+	}
+
+	// Issue 7: every stage can be cleared. All tables loaded as the game loads them; each target of a stage (ObjectGroup
+	// type 1, and the stage objects, type 2, of which there is one at least) is made by the game's combine rule from
+	// the stage's start items (type 0) and the targets made before it.
+	[Fact]
+	public void EveryStageTarget_CanBeMadeFromWhatTheStageGives()
+	{
+		EngineHost.Reset();
+		new GameObject("TableDataManager").AddComponent<TableDataManager>();
+		for (int iArea = 0; iArea < AreaTable.GetTableCount(); ++iArea)
+		{
+			for (int iStage = 0; iStage < StageTable.GetStageCount(iArea); ++iStage)
+			{
+				List<StageGroupData> listGroup = new List<StageGroupData>();
+				StageGroupTable.GetStageObjectList(StageTable.GetStageData(iArea, iStage).StageObjectID, ref listGroup);
+				Assert.Contains(listGroup, p => p.Type == 2);
+				List<int> listTarget = listGroup.Where(p => p.Type > 0).Select(p => p.ObjectID).ToList();
+				List<int> listHave = listGroup.Where(p => p.Type == 0).Select(p => p.ObjectID).ToList();
+				int iCount;
+				do
+				{
+					iCount = listHave.Count;
+					listHave.AddRange(listHave.SelectMany(l => listHave, (l, r) => RecipeTable.CombineItem(l, r)).Where(listTarget.Contains).Distinct().Except(listHave).ToList());
+				}
+				while (listHave.Count > iCount);
+				Assert.True(listTarget.All(listHave.Contains), "stage " + iArea + "-" + iStage + " cannot make " + string.Join(",", listTarget.Except(listHave)));
+			}
+		}
+		EngineHost.Reset();
 	}
 }
