@@ -99,6 +99,11 @@ public static class SceneTable
 		// 5 ClearItem slots in the stage result.
 		for (int i = 0; i < 5; i++)
 			pGC.GameScene.ResultMessage.listMakeItem.Add(pGC.GameScene.ResultMessage.ResultIconListScrollView.Find("Slot" + i).gameObject);
+		// The stage result's first-clear rewards lie on NewGame, the replay's coins on ReGame.
+		StoryResultMessage pResult = pGC.GameScene.ResultMessage;
+		foreach (Component pText in new Component[] { pResult.NewGetCoin, pResult.NewGetGem })
+			pText.transform.SetParent(pResult.NewGame.transform, false);
+		pResult.ReGetCoin.transform.SetParent(pResult.ReGame.transform, false);
 		// The office list: 5 rows 200 apart, each a LabItemLine of 3 LabItems and their labels 1..15.
 		// The rows recycle as the list scrolls over the 60 slots (LabItem rows 0..59): 20 lines, the first shown line at most 15.
 		pGC.OfficeScene.ScrollRectSnap.bLoopScrolling = true;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -96,8 +95,9 @@ public class StoryTests
 		using (GameRun run = new GameRun())
 		{
 			run.Do("wait 4", "call SceneTitle ShowLanguagePopUp");
-			foreach (int iString in new[] { 73, 71, 72 })
-				Assert.Contains(": " + StringTable.GetDataID(iString), run.Screen);
+			Assert.Contains("LanguagePopupText: " + StringTable.GetDataID(73), run.Screen);
+			Assert.Contains("LanguageKoreanText: " + StringTable.GetDataID(71), run.Screen);
+			Assert.Contains("LanguageEnglishText: " + StringTable.GetDataID(72), run.Screen);
 
 			run.Do("call SceneTitle GoMainScene 1", "wait 1");
 			Assert.Equal(50, run.GC.GameMode);
@@ -105,8 +105,10 @@ public class StoryTests
 			Assert.Equal(100, run.GC.GameMode);
 			Assert.True(run.GC.StageScene.gameObject.activeSelf);
 			Assert.False(run.GC.TitleScene.gameObject.activeSelf);
+			// The strings reloaded in English: the five menu labels, lab and office locked.
 			Assert.Contains("Menu0/name: Story", run.Screen);
-			Assert.Contains("Menu4/name: Office", run.Screen);
+			for (int i = 0; i < 5; i++)
+				Assert.Contains("Menu" + i + "/name: " + StringTable.GetDataID(20 + i), run.Screen);
 			Assert.False(Interactable(run, 1));
 			Assert.False(Interactable(run, 4));
 			// The first area with its first stage marked new.
@@ -168,6 +170,7 @@ public class StoryTests
 			run.Do("wait 2");
 			Assert.False(run.GC.GameScene.NewMessage.gameObject.activeSelf);
 			Assert.Equal(3, run.GC.GameScene.StageQuestItem.Count(p => p.HasItem));
+			// Both categories closed again.
 			run.Do("click LCategory/Nature", "click RCategory/Timber", "wait 1");
 
 			// Stone and branch as the recipe lists them, branch and log the other way round (the recipe is log and branch).
