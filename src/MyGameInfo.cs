@@ -806,7 +806,7 @@ public class MyGameInfo : Singleton<MyGameInfo> {
 		//make list
 		List<StageGroupData> makeList = new List<StageGroupData>();
 
-		for (int i = 0; i <= iStage; i++)
+		for (int i = 0; i < iStage; i++)
 		{
 			makeList.Clear();
 			StageGroupTable.GetStageObjectList(i, ref makeList);

@@ -41,25 +41,24 @@ public class LabOfficeTests
 				"click NewMessage/btnOk", "wait 2",
 				"click LCategory/Flight", "click RCategory/Fabric", "wait 1", "tap LItemView/Kite Frame", "tap RItemView/Cloth", "wait 3",
 				"click NewMessage/btnOk", "wait 5", "click ResultMessage/btnOk", "wait 3");
-			// A player who skipped stage 8's extra target, the seesaw.
-			run.GI.GetGameData.MakeItemList[27] = false;
 			ulong iCoin = run.GI.GetCoin();
 
-			run.Do("call GameController SelectScene 101", "wait 2", "click LCategory/Machines", "click RCategory/Timber", "wait 1",
-				"tap LItemView/Lever", "tap RItemView/Plank", "wait 3");
-			Assert.Contains("NewMessage/IconName: Seesaw", run.Screen);
+			// Iron plate + lever make the axe, an invention no stage asks for.
+			run.Do("call GameController SelectScene 101", "wait 2", "click LCategory/Metal", "click RCategory/Machines", "wait 1",
+				"tap LItemView/Iron Plate", "tap RItemView/Lever", "wait 3");
+			Assert.Contains("NewMessage/IconName: Axe", run.Screen);
 			run.Do("click NewMessage/btnOk", "wait 2");
 
-			Assert.True(run.GI.AlreadyHasItem(27));
+			Assert.True(run.GI.AlreadyHasItem(128));
 			Assert.Equal(iCoin, run.GI.GetCoin());
 			Assert.True(TouchOn());
-			run.Do("click LCategory/Machines", "wait 1");
-			Assert.NotNull(run.GC.GameScene.LItemView.FindItem(27));
+			run.Do("click LCategory/Tools", "wait 1");
+			Assert.NotNull(run.GC.GameScene.LItemView.FindItem(128));
 		}
 		using (GameRun run = new GameRun(true, null, null, strSavePath))
 		{
 			run.Do("wait 4");
-			Assert.True(run.GI.AlreadyHasItem(27));
+			Assert.True(run.GI.AlreadyHasItem(128));
 		}
 	}
 
@@ -122,9 +121,9 @@ public class LabOfficeTests
 	{
 		using (GameRun run = new GameRun())
 		{
-			// Stage 3's save: 8 categories found, two pages of tabs.
+			// Stage 4's save: 8 categories found, two pages of tabs.
 			run.Do("wait 4", "call SceneTitle GoMainScene 1", "wait 2");
-			Coupon(run, "S1s31a");
+			Coupon(run, "S1s41a");
 			run.Do("call GameController SelectScene 103", "wait 1", "call SceneBook DownScroll", "call SceneBook DownScroll");
 			Transform pTabs = run.GC.BookScene.CategoryContentParent;
 			Assert.Equal(8, pTabs.childCount);
