@@ -942,6 +942,8 @@ public class MyGameInfo : Singleton<MyGameInfo> {
 		myGameData.Reset ();
 		myGameData.iMoney = 0;
 		myGameData.iCash = 0;
+		myGameData.iLabPoint = 0;
+		myGameData.LabItemSize = 0;
 		myGameData.Sound = 1;
 		myGameData.BGM = 1;
 		myGameData.SelectedLanguage = 0;

@@ -214,4 +214,22 @@ public class SaveOptionsTests
 			Assert.False(File.Exists(Path.Combine(strSavePath, "Innovator_guest.dat")));
 		}
 	}
+
+	// Cancel with no account file on the device starts the account anew: no office slot of the guest's stays open.
+	[Fact]
+	public void SignedInWithGuestSave_CancelWithoutAccountFile_StartsANewGame()
+	{
+		string strSavePath;
+		using (GameRun run = Lobby())
+		{
+			strSavePath = run.strSavePath;
+			run.GI.OpenItemSlot(0, 0);
+			MyGameManager.GameSave();
+		}
+		using (GameRun run = new GameRun(true, null, "u2", strSavePath))
+		{
+			run.Do("wait 1", "call MessageUseGuestDataPopup Cancel", "wait 4");
+			Assert.Equal(0, run.GI.GetGameData.LabItemSize);
+		}
+	}
 }
