@@ -36,8 +36,10 @@ public class MyServiceManager : Singleton<MyServiceManager>
 			else if (System.IO.File.Exists(Application.persistentDataPath + "/Innovator_guest.dat"))
 			{
 				// The guest data is loaded first, so MessageUseGuestDataPopup's Ok can keep it under
-				// the account; its Ok or Cancel then calls LoadCloudDataOn through SceneLoading.
+				// the account, and the popup speaks its language; its Ok or Cancel then calls
+				// LoadCloudDataOn through SceneLoading.
 				MyGameManager.GetGI().AccountFileLoad("guest");
+				Singleton<TableDataManager>.Instance.ReloadString();
 				bCheckUseGuestData = true;
 				return;
 			}
