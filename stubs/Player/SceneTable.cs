@@ -77,6 +77,10 @@ public static class SceneTable
 		foreach (Component pPopup in new Component[] { pGC.mOptionPopup, pGC.mMessagePopup, pGC.mOfficeMessagePopup, pGC.mAlertLab, pGC.mAlertOffice, pGC.mLabOpen, pGC.mUseGuestDataPopup, pGC.mSaveCloudDataPopup, pGC.mLoadCloudDataPopup, pGC.mCouponPopup })
 			pPopup.gameObject.SetActive(false);
 		pGC.mCouponCheckLock.SetActive(false);
+		// The message box's labels lie on their buttons, so a hidden button hides its label.
+		pGC.mMessagePopup.ApplyText.transform.SetParent(pGC.mMessagePopup.ApplyObject.transform);
+		pGC.mMessagePopup.CancelText.transform.SetParent(pGC.mMessagePopup.CancelObject.transform);
+		pGC.mMessagePopup.OkText.transform.SetParent(pGC.mMessagePopup.OkObject.transform);
 		// The shop's no-video message lies on its lock panel.
 		pGC.ShopScene.textShopLockMsg.transform.SetParent(pGC.ShopScene.mShopMovieLock.transform, false);
 		pGC.GameScene.NewMessage.pParentScene = pGC.GameScene.gameObject;
