@@ -11,8 +11,9 @@ using System.Web;
 public class GameServer
 {
 	// Coupon codes carry their reward (MyGameInfo.CodeCheck): s[1] = N, s[1+N] = type, then value digit, divisor digit, power-of-ten letter ('a' = 0).
-	// C1c51d: 5*10^3/1 = 5000 coins; G1g11c: 1*10^2/1 = 100 gems; S1s51a: StageClear(5), the first stage of the second area.
-	public static readonly string[] DefaultCoupons = { "C1c51d", "G1g11c", "S1s51a" };
+	// C1c51d: 5*10^3/1 = 5000 coins; G1g11c: 1*10^2/1 = 100 gems; S1s51a: StageClear(5), the first stage of the second area;
+	// S1s51b: StageClear(50), every area cleared (the lab and the office open).
+	public static readonly string[] DefaultCoupons = { "C1c51d", "G1g11c", "S1s51a", "S1s51b" };
 
 	HashSet<string> m_AcceptedVersions;
 	HashSet<string> m_Coupons;

@@ -132,6 +132,8 @@ public static class Program
 		}
 		if (pComponent == null)
 			return "no active " + parts[0];
+		if (Covered(pComponent.gameObject))
+			return "the update popup covers the screen";
 
 		int iArgs = parts.Length > 2 ? 1 : 0;
 		MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
@@ -164,12 +166,28 @@ public static class Program
 		return null;
 	}
 
+	// The forced-update popup covers the screen: only what lies on it can be pressed.
+	static bool Covered(GameObject go)
+	{
+		MessageVersionPopup pPopup = UnityEngine.Object.FindObjectOfType<MessageVersionPopup>();
+		if (pPopup == null || !pPopup.IsShowBox())
+			return false;
+		for (Transform t = go.transform; t != null; t = t.parent)
+		{
+			if (t == pPopup.transform)
+				return false;
+		}
+		return true;
+	}
+
 	// Presses the Button on the object (or the one showing that text), or on its nearest ancestor with one.
 	static string Click(string strName)
 	{
 		GameObject go = FindObject(strName);
 		if (go == null)
 			return "no object or text " + strName;
+		if (Covered(go))
+			return "the update popup covers the screen";
 		for (Transform t = go.transform; t != null; t = t.parent)
 		{
 			Button pButton = t.gameObject.GetComponents<Button>().FirstOrDefault();

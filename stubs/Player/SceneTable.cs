@@ -97,7 +97,8 @@ public static class SceneTable
 		pGC.GameScene.RItemView.transform.localPosition = new Vector3(300, 0, 0);
 		// SceneTutorial ends when a collider of this name is tapped.
 		pGC.TutorialScene.Stage_01_Select_Image.name = "FirstStart";
-		// The lab and office menu buttons' first child is their locked caption card (SceneMain.Init, Checklab, CheckOffice).
+		// The lab and office menu buttons' first child is their locked caption card (SceneMain.Init, Checklab, CheckOffice):
+		// asking a placeholder for a child makes it.
 		foreach (int i in new[] { 1, 4 })
 			pGC.MainScene.Menu[i].transform.GetChild(0);
 		// 5 ClearItem slots in the stage result.
@@ -138,7 +139,8 @@ public static class SceneTable
 		// A book tab's name is on its button.
 		CategoryItem pTab = pGC.BookScene.Book_Category.GetComponent<CategoryItem>();
 		pTab.IconName.transform.SetParent(pTab.CategoryButton.transform);
-		// Tutorial highlights 0..44 (SceneGameTutorial.ShowTutorialStep), each with a tap area named NextCheck.
+		// Tutorial highlights 0..44 (SceneGameTutorial.ShowTutorialStep), each with a tap area named NextCheck: asking a
+		// placeholder for a child or a component makes it.
 		for (int i = 0; i < 45; i++)
 			pGC.GameTutorialScene.transformTutorialStep.GetChild(i).Find("NextCheck").GetComponent<BoxCollider2D>();
 		// The clips that new OTSound(name) plays.

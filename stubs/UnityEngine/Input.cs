@@ -26,7 +26,6 @@ namespace UnityEngine
 
 		// A key pressed by the host is down for one frame and released the next.
 		public static bool GetKeyDown(KeyCode key) { return s_listDown.Contains(key); }
-		public static bool GetKey(KeyCode key) { return s_listDown.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return s_listUp.Contains(key); }
 
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_bMouseDown; }

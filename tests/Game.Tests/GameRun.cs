@@ -13,7 +13,7 @@ public sealed class GameRun : IDisposable
 	public readonly string strSavePath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 	public GameServer pServer;
 
-	public GameRun(bool bServer = true, string strAcceptedVersion = null, string strUser = null, string strSavePath = null)
+	public GameRun(bool bServer = true, string strAcceptedVersion = null, string strUser = null, string strSavePath = null, string[] coupons = null)
 	{
 		if (strSavePath != null)
 			this.strSavePath = strSavePath;
@@ -23,7 +23,7 @@ public sealed class GameRun : IDisposable
 		string strURL = null;
 		if (bServer)
 		{
-			pServer = new GameServer(new[] { strAcceptedVersion ?? CurrentBundleVersion.version_sha1 }, GameServer.DefaultCoupons);
+			pServer = new GameServer(new[] { strAcceptedVersion ?? CurrentBundleVersion.version_sha1 }, coupons ?? GameServer.DefaultCoupons);
 			strURL = "http://127.0.0.1:" + pServer.Start(0) + "/";
 		}
 		Environment.SetEnvironmentVariable("GAME_URL", strURL);

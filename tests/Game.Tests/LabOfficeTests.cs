@@ -9,17 +9,18 @@ public class LabOfficeTests
 	// A game past the title with all ten areas cleared (the coupon's stage jump to stage 50): the lab and the office are open.
 	static GameRun AllAreasCleared(string strUser = null)
 	{
-		GameRun run = new GameRun(true, null, strUser);
+		GameRun run = new GameRun(true, null, strUser, null, Coupons);
 		run.Do("wait 4", "call SceneTitle GoMainScene 1", "wait 2");
 		Coupon(run, "S1s51b");
 		return run;
 	}
 
-	// What the server's coupon answer runs, for codes beyond the server's default list.
+	// The server's coupons for these tests: stage jumps to stage 50 (all areas cleared) and 4, coins and gems.
+	static readonly string[] Coupons = { "S1s51b", "S1s41a", "C1c51d", "C1c32c", "G1g11c", "G1g21c" };
+
 	static void Coupon(GameRun run, string strCode)
 	{
-		run.GI.CodeCheck(strCode);
-		run.Do("call MessagePopup Ok");
+		run.Do("call GameController ShowCouponPopup", "call CouponPopup Ok " + strCode, "wait 1", "call MessagePopup Ok");
 	}
 
 	static bool TouchOn()
@@ -119,7 +120,7 @@ public class LabOfficeTests
 	[Fact]
 	public void Book_PagesTheTabsFourAtATime()
 	{
-		using (GameRun run = new GameRun())
+		using (GameRun run = new GameRun(coupons: Coupons))
 		{
 			// Stage 4's save: 8 categories found, two pages of tabs.
 			run.Do("wait 4", "call SceneTitle GoMainScene 1", "wait 2");

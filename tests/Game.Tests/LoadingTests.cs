@@ -21,7 +21,12 @@ public class LoadingTests
 		{
 			run.Do("wait 4");
 			Assert.True(UnityEngine.Object.FindObjectOfType<MessageVersionPopup>().gameObject.activeSelf);
+			// Only the popup can be pressed, and its Ok opens the store and quits.
+			Assert.NotNull(Program.Command("call SceneLoading UseGuestDataPopUpResult"));
+			run.Do("wait 4");
 			Assert.Null(UnityEngine.Object.FindObjectOfType<GameController>());
+			run.Do("call MessageVersionPopup Ok");
+			Assert.True(UnityEngine.EngineHost.QuitRequested);
 		}
 	}
 }

@@ -1,4 +1,3 @@
-using System.Reflection;
 using Xunit;
 
 // Issue 10: the first-run tutorials (stage select, the first stage, the office).
@@ -55,14 +54,13 @@ public class TutorialTests
 		string strSavePath;
 		using (GameRun run = new GameRun())
 		{
-			// The coupon's stage jump to the last stage of area 0, then that stage played and its result taken.
-			run.Do("wait 4");
-			typeof(MyGameInfo).GetMethod("StageClear", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(run.GI, new object[] { 4 });
-			run.Do("call SceneTitle GoMainScene 1", "wait 3", "call SceneStage SelectSubStage 4", "wait 4", "tap HelperText", "wait 3", "tap HelperText", "wait 3");
-			Combine(run, "Timber", "Log", "Timber", "Log");
-			Combine(run, "Timber", "Plank", "Fabric", "Rope");
-			Combine(run, "Timber", "Plank", "Building", "Mud Brick");
-			run.Do("wait 3", "click ResultMessage/btnOk", "wait 2");
+			// Area 0 played from a new save: the first stage's tutorial, then stages 2 to 5.
+			StartFirstStage(run);
+			Steps(run, FirstStageTaps);
+			PlayStage(run, 1, "Nature", "Stone", "Nature", "Stone", "Fire", "Spark", "Nature", "Dry Grass", "Fire", "Campfire", "Nature", "Branch");
+			PlayStage(run, 2, "Nature", "Clay", "Fire", "Campfire");
+			PlayStage(run, 3, "Nature", "Vine", "Nature", "Vine", "Nature", "Branch", "Fabric", "Rope");
+			PlayStage(run, 4, "Timber", "Log", "Timber", "Log", "Timber", "Plank", "Fabric", "Rope", "Timber", "Plank", "Building", "Mud Brick");
 			Assert.True(run.GC.GameTutorialScene.DoingOfficeTutorial());
 			ulong iCoin = run.GI.GetCoin();
 			ulong iGem = run.GI.GetGem();
@@ -83,6 +81,15 @@ public class TutorialTests
 			Assert.Equal(1, run.GI.WasDoneOfficeTutorial());
 			Assert.False(run.GC.DoingTutorial());
 		}
+	}
+
+	// A stage chosen on the map, its opening talk, the pairs (left category, item, right category, item) and the result taken.
+	static void PlayStage(GameRun run, int iStage, params string[] pairs)
+	{
+		run.Do("wait 3", "call SceneStage SelectSubStage " + iStage, "wait 4", "tap HelperText", "wait 3", "tap HelperText", "wait 3");
+		for (int i = 0; i < pairs.Length; i += 4)
+			Combine(run, pairs[i], pairs[i + 1], pairs[i + 2], pairs[i + 3]);
+		run.Do("wait 3", "click ResultMessage/btnOk", "wait 2");
 	}
 
 	static void Combine(GameRun run, string strLCategory, string strLItem, string strRCategory, string strRItem)
