@@ -206,13 +206,10 @@ public class LabOfficeTests
 		{
 			using (GameRun run = AllAreasCleared("tester"))
 			{
-				// 50 airplanes of 20 lab points each.
-				for (int i = 0; i < 50; i++)
-				{
-					run.GI.OpenItemSlot(i, 0);
-					run.GI.SetLabItem(i, 127, DateTime.Now.ToBinary());
-				}
-				run.Do("call GameController SelectScene 104", "wait 1");
+				// The catapult's 1000 lab points, registered through the book.
+				Coupon(run, "G1g11c");
+				run.Do("call GameController SelectScene 104", "wait 1", "click Row0/Item0/UnLockBtn", "click Row0/Item0/RegItemBtn", "wait 1",
+					"click Tools", "call BookItem@Catapult ItemClick", "wait 1");
 				Assert.Equal(1000UL, run.GI.GetGameData.iLabPoint);
 			}
 		}
