@@ -50,8 +50,10 @@ public class GameServer
 				new Thread(() => Serve(client)) { IsBackground = true }.Start();
 			}
 		}
+		// Stop() ends the loop.
 		catch (SocketException) { }
 		catch (ObjectDisposedException) { }
+		catch (InvalidOperationException) { }
 	}
 
 	void Serve(TcpClient client)

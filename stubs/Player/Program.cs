@@ -32,8 +32,8 @@ public static class Program
 		if (parts.Length == 0)
 			return null;
 		string strError = Run(parts[0], parts.Length > 1 ? parts[1].Trim() : "");
-		// tap, key and wait play their own frames.
-		if (strError != null || (parts[0] != "wait" && parts[0] != "tap" && parts[0] != "key"))
+		// tap, key, wait and drag play their own frames.
+		if (strError != null || (parts[0] != "wait" && parts[0] != "tap" && parts[0] != "key" && parts[0] != "drag"))
 			EngineHost.Frame();
 		return strError;
 	}
@@ -72,6 +72,8 @@ public static class Program
 		case "show":
 			Console.Write(Show());
 			return null;
+		case "drag":
+			return Drag(strRest);
 		}
 		return "no command " + strCommand;
 	}
@@ -162,6 +164,28 @@ public static class Program
 		catch (TargetInvocationException e)
 		{
 			Console.Error.WriteLine(e.InnerException);
+		}
+		return null;
+	}
+
+	// drag <object> <dx> <dy>: a finger moves that object (a scroll view's content) by dx, dy over half a second.
+	static string Drag(string strRest)
+	{
+		string[] parts = strRest.Split(' ');
+		float fX, fY;
+		if (parts.Length < 3 || !float.TryParse(parts[parts.Length - 2], NumberStyles.Float, CultureInfo.InvariantCulture, out fX)
+			|| !float.TryParse(parts[parts.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out fY))
+			return "drag <object> <dx> <dy>";
+		string strName = string.Join(" ", parts.Take(parts.Length - 2));
+		GameObject go = FindObject(strName);
+		if (go == null)
+			return "no object or text " + strName;
+		if (Covered(go))
+			return "the update popup covers the screen";
+		for (int i = 0; i < 15; i++)
+		{
+			go.transform.localPosition += new Vector3(fX / 15, fY / 15, 0);
+			EngineHost.Frame();
 		}
 		return null;
 	}

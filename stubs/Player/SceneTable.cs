@@ -111,8 +111,10 @@ public static class SceneTable
 		pResult.ReGetCoin.transform.SetParent(pResult.ReGame.transform, false);
 		// The office list: 5 rows 200 apart, each a LabItemLine of 3 LabItems and their labels 1..15.
 		// The rows recycle as the list scrolls over the 60 slots (LabItem rows 0..59): 20 lines, the first shown line at most 15.
+		// A row recycles 340 above the center or 1050 below it: with the center 150 above the first row, the first line comes
+		// back at the top, and the panel's limit (iMaxLine 17 rows) shows the last line, slots 58..60, at start index 15.
 		pGC.OfficeScene.ScrollRectSnap.bLoopScrolling = true;
-		pGC.OfficeScene.ScrollRectSnap.iMaxLine = 15;
+		pGC.OfficeScene.ScrollRectSnap.center.localPosition = new Vector3(0, 150, 0);
 		for (int i = 0; i < 5; i++)
 		{
 			Transform pRow = pGC.OfficeScene.ScrollRectSnap.panel.Find("Row" + i);
@@ -139,6 +141,11 @@ public static class SceneTable
 		// A book tab's name is on its button.
 		CategoryItem pTab = pGC.BookScene.Book_Category.GetComponent<CategoryItem>();
 		pTab.IconName.transform.SetParent(pTab.CategoryButton.transform);
+		// The book list: its rows (247 down, 166 apart: SceneBook.AddBookItem) hang on the list's panel and recycle as it
+		// scrolls, 150 below the center or 980 above it: the center lies between the last two rows.
+		pGC.BookScene.ItemContentParent = pGC.BookScene.pScrollRect.panel;
+		pGC.BookScene.pScrollRect.bLoopScrolling = true;
+		pGC.BookScene.pScrollRect.center.localPosition = new Vector3(0, -500, 0);
 		// Tutorial highlights 0..44 (SceneGameTutorial.ShowTutorialStep), each with a tap area named NextCheck: asking a
 		// placeholder for a child or a component makes it.
 		for (int i = 0; i < 45; i++)

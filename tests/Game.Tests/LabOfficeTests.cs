@@ -16,7 +16,7 @@ public class LabOfficeTests
 	}
 
 	// The server's coupons for these tests: stage jumps to stage 50 (all areas cleared) and 4, coins and gems.
-	static readonly string[] Coupons = { "S1s51b", "S1s41a", "C1c51d", "C1c32c", "G1g11c", "G1g21c" };
+	static readonly string[] Coupons = { "S1s51b", "S1s41a", "C1c51d", "C1c32c", "G1g11c", "G1g21c", "G1g91d" };
 
 	static void Coupon(GameRun run, string strCode)
 	{
@@ -218,5 +218,34 @@ public class LabOfficeTests
 			Console.SetOut(pConsole);
 		}
 		Assert.Contains("Achievement achievement_inventor_level_1 100", pOut.ToString());
+	}
+
+	[Fact]
+	public void Office_ScrolledToTheEnd_UnlocksTheSlotItsLabelShows()
+	{
+		using (GameRun run = AllAreasCleared())
+		{
+			// 9000 gems; the list's recycled last row shows slots 58..60, slot 60 (ID 59) costs 300.
+			Coupon(run, "G1g91d");
+			run.Do("call GameController SelectScene 104", "wait 1", "drag panel 0 1700", "drag panel 0 1700", "click Row4/Item2/UnLockBtn");
+			Assert.Contains("panel/Row4/Label2: 60", run.Screen);
+			Assert.Equal(0, run.GI.GetLabItemData(59).ItemID);
+			Assert.Equal(8700UL, run.GI.GetGem());
+		}
+	}
+
+	[Fact]
+	public void Book_ScrolledInSelectMode_EquipsTheSeventhInvention()
+	{
+		using (GameRun run = AllAreasCleared())
+		{
+			Coupon(run, "G1g11c");
+			run.Do("call GameController SelectScene 104", "wait 1", "click Row0/Item0/UnLockBtn", "click Row0/Item0/RegItemBtn", "wait 1",
+				"click Tools", "wait 1");
+			// Tools: Sling..Catapult fill the six rows; the crossbow comes on a recycled row as the list scrolls.
+			Assert.NotNull(Program.Command("call BookItem@Crossbow ItemClick"));
+			run.Do("drag panel 0 300", "call BookItem@Crossbow ItemClick", "wait 1");
+			Assert.Equal(66, run.GI.GetLabItemData(0).ItemID);
+		}
 	}
 }
