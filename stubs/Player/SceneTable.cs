@@ -77,10 +77,24 @@ public static class SceneTable
 		foreach (Component pPopup in new Component[] { pGC.mOptionPopup, pGC.mMessagePopup, pGC.mOfficeMessagePopup, pGC.mAlertLab, pGC.mAlertOffice, pGC.mLabOpen, pGC.mUseGuestDataPopup, pGC.mSaveCloudDataPopup, pGC.mLoadCloudDataPopup, pGC.mCouponPopup })
 			pPopup.gameObject.SetActive(false);
 		pGC.mCouponCheckLock.SetActive(false);
-		// The message box's labels lie on their buttons, so a hidden button hides its label.
+		// The message box's labels lie on their buttons, which call Apply, Cancel and Ok; a hidden button hides its label.
 		pGC.mMessagePopup.ApplyText.transform.SetParent(pGC.mMessagePopup.ApplyObject.transform);
 		pGC.mMessagePopup.CancelText.transform.SetParent(pGC.mMessagePopup.CancelObject.transform);
 		pGC.mMessagePopup.OkText.transform.SetParent(pGC.mMessagePopup.OkObject.transform);
+		pGC.mMessagePopup.ApplyObject.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(pGC.mMessagePopup.Apply);
+		pGC.mMessagePopup.CancelObject.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(pGC.mMessagePopup.Cancel);
+		pGC.mMessagePopup.OkObject.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(pGC.mMessagePopup.Ok);
+		// The five menu buttons (Story, Lab, Shop, Book, Office) call SelectSceneMenu(100..104).
+		for (int i = 0; i < 5; i++)
+		{
+			int iScene = 100 + i;
+			pGC.MainScene.Menu[i].GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => pGC.SelectSceneMenu(iScene));
+		}
+		// The next area's countdown lies on its first text, its price on its coin card (SceneStage.SetAreaInfo's child order).
+		pGC.StageScene.txtUnLockTime.transform.SetParent(pGC.StageScene.NextArea.transform.GetChild(1), false);
+		pGC.StageScene.UnLockGem.transform.SetParent(pGC.StageScene.NextArea.transform.GetChild(3), false);
+		// The lab coin lies on the lab mode's panel.
+		pGC.GameScene.LabCointText.transform.SetParent(pGC.GameScene.LabMode.transform, false);
 		// The shop's no-video message lies on its lock panel.
 		pGC.ShopScene.textShopLockMsg.transform.SetParent(pGC.ShopScene.mShopMovieLock.transform, false);
 		pGC.GameScene.NewMessage.pParentScene = pGC.GameScene.gameObject;
@@ -109,6 +123,9 @@ public static class SceneTable
 		foreach (Component pText in new Component[] { pResult.NewGetCoin, pResult.NewGetGem })
 			pText.transform.SetParent(pResult.NewGame.transform, false);
 		pResult.ReGetCoin.transform.SetParent(pResult.ReGame.transform, false);
+		// The video offers lie on their popups.
+		pResult.NewWatchMessage.transform.SetParent(pResult.NewGamePopUp.transform, false);
+		pResult.ReWatchMessage.transform.SetParent(pResult.ReGamePopUp.transform, false);
 		// The office list: 5 rows 200 apart, each a LabItemLine of 3 LabItems and their labels 1..15.
 		// The rows recycle as the list scrolls over the 60 slots (LabItem rows 0..59): 20 lines, the first shown line at most 15.
 		// A row recycles 340 above the center or 1050 below it: with the center 150 above the first row, the first line comes
@@ -130,7 +147,7 @@ public static class SceneTable
 				// own texts and buttons; the collect button is on GainObject, shown when the earnings are ready.
 				foreach (Component pPart in new Component[] { pItem.TitleText, pItem.UnLockPrice, pItem.UnLockBtn })
 					pPart.transform.SetParent(pItem.Lock.transform);
-				foreach (Component pPart in new Component[] { pItem.ItemRegText, pItem.RegItemBtn })
+				foreach (Component pPart in new Component[] { pItem.ItemRegText, pItem.RegistText, pItem.RegItemBtn })
 					pPart.transform.SetParent(pItem.NotHas.transform);
 				foreach (Component pPart in new Component[] { pItem.TimeText, pItem.GainPrice, pItem.Lap_Point, pItem.ChangeItemBtn, pItem.GainObject.transform })
 					pPart.transform.SetParent(pItem.Has.transform);

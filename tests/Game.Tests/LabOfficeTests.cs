@@ -75,7 +75,7 @@ public class LabOfficeTests
 
 			Assert.Equal(4900UL, run.GI.GetCoin());
 			Assert.Equal(4900UL, run.GC.GetLabCoin());
-			Assert.Contains("GameScene/LabCointText: 4.9K", run.Screen);
+			Assert.Contains("LabMode/LabCointText: 4.9K", run.Screen);
 			Assert.True(TouchOn());
 		}
 	}
