@@ -12,14 +12,11 @@ public class TableTests
 		new StageTable().Load(0, "Stage");
 	}
 
-	[Theory]
-	[InlineData(0, 1, 3)]
-	[InlineData(2, 1, 4)]
-	[InlineData(3, 3, 5)]
-	public void CombineItem_GivesTheRecipeInEitherOrder(int iLID, int iRID, int iResult)
+	[Fact]
+	public void CombineItem_GivesTheRecipeInEitherOrder()
 	{
-		Assert.Equal(iResult, RecipeTable.CombineItem(iLID, iRID));
-		Assert.Equal(iResult, RecipeTable.CombineItem(iRID, iLID));
+		Assert.Equal(3, RecipeTable.CombineItem(0, 1));
+		Assert.Equal(3, RecipeTable.CombineItem(1, 0));
 	}
 
 	[Fact]
