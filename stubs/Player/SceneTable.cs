@@ -123,9 +123,11 @@ public static class SceneTable
 		foreach (Component pText in new Component[] { pResult.NewGetCoin, pResult.NewGetGem })
 			pText.transform.SetParent(pResult.NewGame.transform, false);
 		pResult.ReGetCoin.transform.SetParent(pResult.ReGame.transform, false);
-		// The video offers lie on their popups.
+		// The video offers lie on their popups, each popup on its branch.
 		pResult.NewWatchMessage.transform.SetParent(pResult.NewGamePopUp.transform, false);
 		pResult.ReWatchMessage.transform.SetParent(pResult.ReGamePopUp.transform, false);
+		pResult.NewGamePopUp.transform.SetParent(pResult.NewGame.transform, false);
+		pResult.ReGamePopUp.transform.SetParent(pResult.ReGame.transform, false);
 		// The office list: 5 rows 200 apart, each a LabItemLine of 3 LabItems and their labels 1..15.
 		// The rows recycle as the list scrolls over the 60 slots (LabItem rows 0..59): 20 lines, the first shown line at most 15.
 		// A row recycles 340 above the center or 1050 below it: with the center 150 above the first row, the first line comes

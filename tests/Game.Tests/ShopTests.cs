@@ -114,7 +114,8 @@ public class ShopTests
 				"click NewMessage/btnOk", "wait 2",
 				"click LCategory/Farming", "click RCategory/Farming", "wait 1", "tap LItemView/Hoe", "wait 1", "tap RItemView/Seed", "wait 5",
 				"click NewMessage/btnOk", "wait 5");
-			Assert.True(run.GC.GameScene.ResultMessage.ReGamePopUp.activeSelf);
+			Assert.True(run.GC.GameScene.ResultMessage.NewGamePopUp.activeInHierarchy);
+			Assert.False(run.GC.GameScene.ResultMessage.ReGamePopUp.activeInHierarchy);
 
 			run.Do("call StoryResultMessage ShowAds", "click ResultMessage/btnOk", "wait 3");
 			Assert.Equal(6UL, run.GI.GetGameData.iCash);
