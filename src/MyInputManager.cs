@@ -104,10 +104,9 @@ public class MyInputManager : MonoBehaviour
 					Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 					Vector3 vMousePos = ray.origin;
 					
-					// Both axes must move more than 10 units, so a purely horizontal or purely
-					// vertical drag never starts dragging here; only the 1.5 second hold below
-					// does.
-					if(Mathf.Abs(vStartTouch.x - vMousePos.x) > 10.0f && Mathf.Abs(vStartTouch.y - vMousePos.y) > 10.0f)
+					// Moving more than 10 units on either axis starts dragging, so a straight
+					// vertical swipe scrolls a panel at once.
+					if(Mathf.Abs(vStartTouch.x - vMousePos.x) > 10.0f || Mathf.Abs(vStartTouch.y - vMousePos.y) > 10.0f)
 					{
 						CheckMouseOver();
 						isDragging = true;
