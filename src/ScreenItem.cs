@@ -149,6 +149,7 @@ public class ScreenItem : MonoBehaviour {
 
     public void ItemActive()
     {
+        bShowFadeOutColor = false;
         ImageItem.color = Color.white;
         iTween.ColorTo(ImageItem.gameObject, Color.white, 0.5f);
     }
