@@ -46,6 +46,7 @@ public class TargetTracer : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+		spawnTime = Time.time;
 		if (bPlayNow)
 		{
 			StartCoroutine(DecreaseAlpha(StartDelay));
@@ -95,7 +96,7 @@ public class TargetTracer : MonoBehaviour
 
         if (pTargetTrs != null)
         {
-			Vector3	vTarget = pTargetRTrs.anchoredPosition;
+			Vector3	vTarget = pTargetRTrs.position;
 			fForceTime -= Time.deltaTime;
 			if (fForceTime <= 0.0f)
 			{
