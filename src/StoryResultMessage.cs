@@ -132,9 +132,9 @@ public class StoryResultMessage : MonoBehaviour {
 
             ReGamePopUp.SetActive(false);
 
-            // The ad offer appears only if a video is ready right now; iCurAdsType records which
-            // offer is showing.
-            if (mUnityAds.IsReadyMovie())
+            // The ad offer appears only after the tutorial and if a video is ready right now;
+            // iCurAdsType records which offer is showing.
+            if (!bImplementClickDone && mUnityAds.IsReadyMovie())
             {
                 ReGamePopUp.SetActive(true);
                 iCurAdsType = 2;
