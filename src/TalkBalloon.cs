@@ -90,8 +90,8 @@ public class TalkBalloon : MonoBehaviour
                 {
                     fTextTimeFrame = 0;
 
-                    // Index 0 was shown by StartTextAnimation, so the loop starts at the second
-                    // character.
+                    // Index 0 was shown by StartTextAnimation unless it starts markup, so the
+                    // loop starts at the second character, or at the first for markup.
                     iTextCount++;
 
                     if (iTextCount >= strDestText.Length)
@@ -228,8 +228,12 @@ public class TalkBalloon : MonoBehaviour
         }
         else
         {
-            // strDestText must be non-empty here, or indexing character 0 throws.
-            HelperText.text = strDestText[iTextCount].ToString();
+            // strDestText must be non-empty here, or indexing character 0 throws. Markup at
+            // index 0 is left to Update, which reads from iTextCount + 1.
+            if (strDestText[iTextCount] == '<')
+                iTextCount = -1;
+            else
+                HelperText.text = strDestText[iTextCount].ToString();
         }
 
 
