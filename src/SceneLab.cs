@@ -18,11 +18,10 @@ public class SceneLab : MonoBehaviour
 
 
 		ulong point = MyGameManager.GetGI().GetCoin();
-		LabPoint.text = point.ToString("##,#");
+		LabPoint.text = point.ToString("#,0");
 
-		// Integer division drops any leftover items, so 20 items give 2 pages and the last 2 items
-		// get no page.
-		int iMaxPage = LabItemTable.GetDataSize() / 9;
+		// Rounded up, so 20 items give 3 pages and the last 2 items get a page of their own.
+		int iMaxPage = (LabItemTable.GetDataSize() + 8) / 9;
 		for( int i=0; i<iMaxPage; i++ )
 		{
 			GameObject obj = Instantiate(PageItemPrefab) as GameObject;
