@@ -17,7 +17,7 @@ public class SceneOffice : MonoBehaviour
 	{
 		ulong iPoint = MyGameManager.GetGI().GetEquipLabPoint();
 
-		LabPoint.text = iPoint.ToString("##,#");
+		LabPoint.text = iPoint.ToString("#,0");
 		MyGameManager.GetGI().SetLabPoint(iPoint);
 	}
 	
@@ -55,7 +55,7 @@ public class SceneOffice : MonoBehaviour
 	public void Init(bool bTutorial = false)
 	{
 		ulong point = MyGameManager.GetGI().GetEquipLabPoint();
-		LabPoint.text = point.ToString("##,#");
+		LabPoint.text = point.ToString("#,0");
 		MyGameManager.GetGI().SetLabPoint(point);
 
 		MyGameManager.GA_LogEvent("InventionCity_Play", "Office Scene", "Office In",1);
