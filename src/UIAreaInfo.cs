@@ -45,8 +45,8 @@ public class UIAreaInfo : MonoBehaviour {
 		for (int i = 0; i < iAreaCount; ++i)
 		{
 			GameObject pArea = null;
-			// Clear state is read from the current area's SubStageClearInfo at i+1.
-			if (MyGameManager.GetGI().GetGameData.StageUnLock[iCurAreaID].SubStageClearInfo[i+1] >= 1)
+			// Each marker shows its own area's clear state.
+			if (MyGameManager.GetGI().GetGameData.StageUnLock[i].StageClearInfo >= (int)Constants.Stage.Clear)
 			{
 				pArea = (GameObject)GameObject.Instantiate(spClear);
 			}
