@@ -79,10 +79,10 @@ public class ViewCategoryItem : MonoBehaviour {
 	{
 		if(bCheckBtnDelay)
 			return;
-		// Clamps to the last page; with zero items iPageCount is 0, so the page becomes -1.
+		// Clamps to the last page; with zero items it stays on page 0.
 		if(++iCurPage >= iPageCount - 1)
 		{
-			iCurPage = iPageCount - 1;
+			iCurPage = System.Math.Max(iPageCount - 1, 0);
 		}
 
 		SetPage(iCurPage);
