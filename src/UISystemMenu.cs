@@ -88,5 +88,7 @@ public class UISystemMenu : MonoBehaviour {
 			iSystemMenuOn = 0;
 			OptionPopUp.SetActive(false);
 		}
+		BgmImage.gameObject.SetActive(iSystemMenuOn == 1);
+		SoundImage.gameObject.SetActive(iSystemMenuOn == 1);
 	}
 }
