@@ -46,9 +46,11 @@ public class EffectColud : MonoBehaviour {
 
     public void SetData()
     {
-        // Speed lies between -49 and 50 if Next(n) returns 0 to n-1; a result of exactly 0 counts
-        // as leftward, so that cloud never reaches -500 and never despawns.
+        // Speed lies between 1 and 50 or -1 and -50 if Next(n) returns 0 to n-1; a result of 0
+        // is moved to -1, so every cloud moves and despawns.
         CurSpeed = 50f - (float)Well512.Next(100);
+        if (CurSpeed <= 0f)
+            CurSpeed -= 1f;
         Vector3 vPos = Vector3.zero;
         vPos = transform.localPosition;
         if (CurSpeed > 0f)
