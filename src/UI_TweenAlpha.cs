@@ -48,6 +48,9 @@ public class UI_TweenAlpha : MonoBehaviour {
 			// On reaching 1, alpha snaps to the end value so the fade always finishes exactly.
 			if (fTime >= 1.0f)
 			{
+				fCurColor = TargetImage.color;
+				fCurColor.a = fEndValue;
+				TargetImage.color = fCurColor;
 				// FadeOut resets fTime and swaps the start and end values, so the next frame runs
 				// the other way.
 				if (bAutoPlay == true)
@@ -58,9 +61,6 @@ public class UI_TweenAlpha : MonoBehaviour {
 				{
 					bFadeIn = false;
 				}
-				fCurColor = TargetImage.color;
-				fCurColor.a = fEndValue;
-				TargetImage.color = fCurColor;
 			}
 			else
 			{
@@ -78,6 +78,9 @@ public class UI_TweenAlpha : MonoBehaviour {
 
 			if (fTime >= 1.0f)
 			{
+				fCurColor = TargetImage.color;
+				fCurColor.a = fEndValue;
+				TargetImage.color = fCurColor;
 
 				if (bAutoPlay == true)
 				{
@@ -87,10 +90,6 @@ public class UI_TweenAlpha : MonoBehaviour {
 				{
 					bFadeOut = false;
 				}
-
-				fCurColor = TargetImage.color;
-				fCurColor.a = fEndValue;
-				TargetImage.color = fCurColor;
 			}
 			else
 			{
