@@ -28,7 +28,7 @@ public class BindCircleForImage : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		fTime += Time.deltaTime * 0.25f;
+		fTime += Time.deltaTime / timeToComplete;
 		if( fTime >= 1.0f )
 		{
 			fTime = 0.0f;
