@@ -257,8 +257,8 @@ public class SceneStage : MonoBehaviour
                 ScrollControlPanel.gameObject.SetActive(false);
             }
 
-            // Panels stay hidden from here; StageCreateEffect does not reactivate their
-            // GameObjects, it only turns scrolling back on.
+            // Panels stay hidden until StageCreateEffect ends, where UsingScroll(true) shows
+            // their GameObjects again.
             StartCoroutine(StageCreateEffect(0.5f));
         }
         else
