@@ -129,7 +129,7 @@ public class SaveTest : Singleton<SaveTest>{
 		MemoryStream memoryStream = new MemoryStream();
 		XmlSerializer xs = null;
 
-        xs = new XmlSerializer(typeof(GameData));
+        xs = new XmlSerializer(typeof(SaveDataTest));
 
         XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8);
 		xs.Serialize (xmlTextWriter, pObject);
@@ -142,7 +142,7 @@ public class SaveTest : Singleton<SaveTest>{
 
 		XmlSerializer xs = null;
 
-        xs = new XmlSerializer(typeof(GameData));
+        xs = new XmlSerializer(typeof(SaveDataTest));
 
         MemoryStream memoryStream = new MemoryStream(StringToUTF8ByteArray(pXmlizedString));
 		return xs.Deserialize(memoryStream);
