@@ -37,6 +37,11 @@ public class SaveTest : Singleton<SaveTest>{
 
         strData = data;
 
+        if (strData == null) {
+
+            return false;
+        }
+
         if (strData == "") {
 
             GameInfoFileSave();
@@ -117,7 +122,7 @@ public class SaveTest : Singleton<SaveTest>{
                         cs.Close();
                         fs.Close();
                     }
-                    return "";
+                    return null;
                 }
             }
         }
