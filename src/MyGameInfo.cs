@@ -111,7 +111,16 @@ public class MyGameInfo : Singleton<MyGameInfo> {
 
 	public void CodeCheck(string strCode)
 	{
-		int iCodeSize = (int)char.GetNumericValue(strCode[1]);
+		int iCodeSize = (strCode.Length > 1 && char.IsDigit(strCode[1])) ? (int)char.GetNumericValue(strCode[1]) : -1;
+
+		// A code whose reward cannot be read is refused as an unknown code is.
+		if (iCodeSize < 0 || strCode.Length < iCodeSize + 5 || !char.IsDigit(strCode[iCodeSize + 2]) || !char.IsDigit(strCode[iCodeSize + 3])
+			|| char.GetNumericValue(strCode[iCodeSize + 3]) == 0 || strCode[iCodeSize + 4] < 'a' || strCode[iCodeSize + 4] > 'z')
+		{
+			MyGameManager.GetGC().ShowMessageBox(1007, 93, 96);
+			MyGameManager.GetGC().HideCouponBlock();
+			return;
+		}
 
 		char cValueType = char.ToLower(strCode[1 + iCodeSize]);
 

@@ -107,6 +107,26 @@ public class SaveOptionsTests
 		}
 	}
 
+	// Codes the server accepts but whose reward cannot be read (short, a letter for a digit, a zero divisor,
+	// a capital power letter) are refused as unknown codes are.
+	[Fact]
+	public void Coupons_Unreadable_AreRefused()
+	{
+		string[] codes = { "C1", "C1cx1d", "C1c50d", "C1c51A" };
+		using (GameRun run = new GameRun(true, null, null, null, codes))
+		{
+			run.Do("wait 4", "call SceneTitle GoMainScene 1", "wait 2");
+			foreach (string strCode in codes)
+			{
+				Coupon(run, strCode);
+				Assert.Contains("mMessagePopup/MessageText: " + StringTable.GetDataID(96), run.Screen);
+				run.Do("call MessagePopup Ok");
+				Assert.True(TouchBack(run));
+			}
+			Assert.Equal(0UL, run.GI.GetCoin());
+		}
+	}
+
 	[Fact]
 	public void Coupon_WithoutServer_ShowsTheNetworkMessage()
 	{
