@@ -546,7 +546,7 @@ public class MyGameInfo : Singleton<MyGameInfo> {
 
 	public bool StageIsPlaying(int iAreaID)
 	{
-		int size = StageTable.GetStageCount(iAreaID - 1);
+		int size = StageTable.GetStageCount(iAreaID);
 		for (int i = 0; i < size; i++)
 		{
 			if(myGameData.StageUnLock[iAreaID].SubStageClearInfo[i] >= (int)Constants.Stage.Start)
