@@ -37,6 +37,11 @@ public class SaveTest : Singleton<SaveTest>{
 
         strData = data;
 
+        if (strData == null) {
+
+            return false;
+        }
+
         if (strData == "") {
 
             GameInfoFileSave();
@@ -117,7 +122,7 @@ public class SaveTest : Singleton<SaveTest>{
                         cs.Close();
                         fs.Close();
                     }
-                    return "";
+                    return null;
                 }
             }
         }
@@ -129,7 +134,7 @@ public class SaveTest : Singleton<SaveTest>{
 		MemoryStream memoryStream = new MemoryStream();
 		XmlSerializer xs = null;
 
-        xs = new XmlSerializer(typeof(GameData));
+        xs = new XmlSerializer(typeof(SaveDataTest));
 
         XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8);
 		xs.Serialize (xmlTextWriter, pObject);
@@ -142,7 +147,7 @@ public class SaveTest : Singleton<SaveTest>{
 
 		XmlSerializer xs = null;
 
-        xs = new XmlSerializer(typeof(GameData));
+        xs = new XmlSerializer(typeof(SaveDataTest));
 
         MemoryStream memoryStream = new MemoryStream(StringToUTF8ByteArray(pXmlizedString));
 		return xs.Deserialize(memoryStream);
