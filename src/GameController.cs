@@ -484,6 +484,9 @@ public class GameController : MonoBehaviour {
 		else
 		{
 			SoundManager.Instance.Play_Effect_Sound("Error");
+			MyGameManager.GetGI().AddCoin(GameScene.GetCurStageHintGem());
+			MyGameManager.GameSave();
+			RefreshData();
 		}
 	}
 	

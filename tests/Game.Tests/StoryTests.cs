@@ -244,6 +244,23 @@ public class StoryTests
 	}
 
 	[Fact]
+	public void Hint_WhileTheOptionsLockTouch_KeepsTheCoins()
+	{
+		using (GameRun run = StageMap())
+		{
+			run.Do("call GameController CheckCoupon C1c51d", "wait 2", "call MessagePopup Ok");
+			StartNewestStage(run);
+			Intro(run);
+			// No hint can be given while the options are open: nothing is paid, in play or in the save.
+			run.Do("call GameController OptionBtnClick 105", "call GameController HintBtnClick");
+			Assert.False(run.GC.GameScene.UseHint());
+			Assert.Equal(5000UL, run.GI.GetCoin());
+			run.GI.AccountFileLoad("guest");
+			Assert.Equal(5000UL, run.GI.GetCoin());
+		}
+	}
+
+	[Fact]
 	public void StageLeftMidway_IsResumedWhenChosenAgain()
 	{
 		using (GameRun run = StageMap())
