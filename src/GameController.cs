@@ -1135,7 +1135,7 @@ public class GameController : MonoBehaviour {
 		{
 			iTween.ShakePosition(LeftItem.gameObject, iTween.Hash("amount"
 			                                                      , new Vector3(10, 10, 0)
-			                                                      , "easytype"
+			                                                      , "easeType"
 			                                                      , "easeOutElastic"
 			                                                      , "time"
 			                                                      , 0.5f
@@ -1146,7 +1146,7 @@ public class GameController : MonoBehaviour {
 		{
 			iTween.ShakePosition(LeftItem.gameObject, iTween.Hash(
 				"amount", new Vector3(10, 10, 0),
-				"easytype", "easeOutElastic",
+				"easeType", "easeOutElastic",
 				"time", 0.5f,
 				"oncomplete", "MoveEnd",
 				"oncompletetarget", LeftItem.gameObject
@@ -1155,7 +1155,7 @@ public class GameController : MonoBehaviour {
 		
 		iTween.ShakePosition(RightItem.gameObject, iTween.Hash("amount"
 		                                                       , new Vector3(10, 10, 0)
-		                                                       , "easytype"
+		                                                       , "easeType"
 		                                                       , "easeOutElastic"
 		                                                       , "time"
 		                                                       , 0.5f

@@ -307,9 +307,7 @@ public class SceneGame : MonoBehaviour
             }
         }
 
-        // The key is spelled "easytype", not iTween's "easetype", so iTween does not apply this
-        // easing.
-        iTween.ShakePosition(LabCoin, iTween.Hash("amount", new Vector3(5f, 5f, 0), "easytype", "easeOutElastic", "time", 1f));
+        iTween.ShakePosition(LabCoin, iTween.Hash("amount", new Vector3(5f, 5f, 0), "easeType", "easeOutElastic", "time", 1f));
 
         MyGameManager.GetGI().SpendCoin(iCoin);
         MyGameManager.GetGC().RefreshData();
