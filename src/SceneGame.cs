@@ -1548,7 +1548,7 @@ public class SceneGame : MonoBehaviour
 
     public void HideResultScecen()
     {
-        StageEffect.gameObject.SetActive(true);
+        StageEffect.gameObject.SetActive(false);
     }
 
     public bool CheckBalloonTalkText()
