@@ -52,6 +52,7 @@ public class SceneGame : MonoBehaviour
     int EffectCount;
 
     int CombineItemID;
+    bool bNewCombineItem;
     long CurStageGetCoin;
 
     GameObject LItemEffect;
@@ -1260,6 +1261,7 @@ public class SceneGame : MonoBehaviour
     public void SetCombineItem(int iCombineItemID)
     {
         CombineItemID = iCombineItemID;
+        bNewCombineItem = !MyGameManager.GetGI().AlreadyHasItem(iCombineItemID);
         CombineResultItemRecipeData = RecipeTable.GetDataID(CombineItemID);
         if (bIsStoryMode == true)
         {
@@ -1348,14 +1350,13 @@ public class SceneGame : MonoBehaviour
     }
 
     /// <summary>
-    /// bNew is read before anything in this class adds the result to the saved item list. In lab
-    /// mode, however, SetCombineItem has already saved it by then.
+    /// bNew is taken in SetCombineItem, before the lab adds the result to the saved item list.
     /// </summary>
     IEnumerator DelayUnActive(float fDelay)
     {
         DestroyObject(CombineEffect);
         yield return new WaitForSeconds(0.1f);
-        bool bNew = (!MyGameManager.GetGI().AlreadyHasItem(CombineResultItemRecipeData.ID));
+        bool bNew = bNewCombineItem;
         NewMessage.SetData(CombineResultItemRecipeData, bNew);
         NewMessage.ShowMessage();
         // A result that matches a stage screen item is only hidden here, because
