@@ -52,6 +52,7 @@ public class SceneGame : MonoBehaviour
     int EffectCount;
 
     int CombineItemID;
+    bool bNewCombineItem;
     long CurStageGetCoin;
 
     GameObject LItemEffect;
@@ -307,9 +308,7 @@ public class SceneGame : MonoBehaviour
             }
         }
 
-        // The key is spelled "easytype", not iTween's "easetype", so iTween does not apply this
-        // easing.
-        iTween.ShakePosition(LabCoin, iTween.Hash("amount", new Vector3(5f, 5f, 0), "easytype", "easeOutElastic", "time", 1f));
+        iTween.ShakePosition(LabCoin, iTween.Hash("amount", new Vector3(5f, 5f, 0), "easeType", "easeOutElastic", "time", 1f));
 
         MyGameManager.GetGI().SpendCoin(iCoin);
         MyGameManager.GetGC().RefreshData();
@@ -1262,6 +1261,7 @@ public class SceneGame : MonoBehaviour
     public void SetCombineItem(int iCombineItemID)
     {
         CombineItemID = iCombineItemID;
+        bNewCombineItem = !MyGameManager.GetGI().AlreadyHasItem(iCombineItemID);
         CombineResultItemRecipeData = RecipeTable.GetDataID(CombineItemID);
         if (bIsStoryMode == true)
         {
@@ -1350,14 +1350,13 @@ public class SceneGame : MonoBehaviour
     }
 
     /// <summary>
-    /// bNew is read before anything in this class adds the result to the saved item list. In lab
-    /// mode, however, SetCombineItem has already saved it by then.
+    /// bNew is taken in SetCombineItem, before the lab adds the result to the saved item list.
     /// </summary>
     IEnumerator DelayUnActive(float fDelay)
     {
         DestroyObject(CombineEffect);
         yield return new WaitForSeconds(0.1f);
-        bool bNew = (!MyGameManager.GetGI().AlreadyHasItem(CombineResultItemRecipeData.ID));
+        bool bNew = bNewCombineItem;
         NewMessage.SetData(CombineResultItemRecipeData, bNew);
         NewMessage.ShowMessage();
         // A result that matches a stage screen item is only hidden here, because
@@ -1550,7 +1549,7 @@ public class SceneGame : MonoBehaviour
 
     public void HideResultScecen()
     {
-        StageEffect.gameObject.SetActive(true);
+        StageEffect.gameObject.SetActive(false);
     }
 
     public bool CheckBalloonTalkText()
