@@ -106,8 +106,6 @@ public class BundleVersionChecker : MonoBehaviour
 
 	public void result_CheckCoupon( ReturnCode code, string result )
 	{
-		strServerVersion = string.Empty;
-
 		string strCode = code.ToString();
 
 		bCheckCoupon = false;
@@ -119,8 +117,6 @@ public class BundleVersionChecker : MonoBehaviour
 	{
 		WWWForm form = new WWWForm();
 		form.AddField("cfname", strCouponName);
-
-		bGetVersion = false;
 
 		WWW www = new WWW(GameURL+couponPage, form);
 		yield return www;

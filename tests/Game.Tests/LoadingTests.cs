@@ -29,4 +29,21 @@ public class LoadingTests
 			Assert.True(UnityEngine.EngineHost.QuitRequested);
 		}
 	}
+
+	// A coupon check while loading, its answer just after the version's (find 15) or started just after the version's
+	// answer (find 1): the accepted build still reaches the title.
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void CouponCheckWhileLoading_KeepsTheVersionAnswer(bool bAfterVersion)
+	{
+		using (GameRun run = new GameRun())
+		{
+			if (bAfterVersion)
+				run.Do("wait 0.03");
+			run.Do("call BundleVersionChecker CheckCoupon X1", "wait 4");
+			Assert.Contains("music: Lobby_BGM_1", run.Screen);
+		}
+	}
+
 }
