@@ -41,7 +41,7 @@ public class AreaTable : CSVParser
         temp.ID = Convert.ToInt32(inputData[m_iColumNum++]);
         temp.NameID = Convert.ToInt32(inputData[m_iColumNum++]);
         temp.SummaryID = Convert.ToInt32(inputData[m_iColumNum++]);
-        temp.UnLockTime = Convert.ToSingle(inputData[m_iColumNum++]);
+        temp.UnLockTime = Convert.ToSingle(inputData[m_iColumNum++], System.Globalization.CultureInfo.InvariantCulture);
         temp.UnLockCoin = Convert.ToUInt64(inputData[m_iColumNum++]);
         temp.Prefab = Convert.ToString(inputData[m_iColumNum++]);
 
@@ -174,7 +174,7 @@ public class RecipeTable : CSVParser
         temp.StuffID_02 = Convert.ToInt32(inputData[m_iColumNum++]);
         temp.Prefab = Convert.ToString(inputData[m_iColumNum++]);
         temp.Coin = Convert.ToUInt64(inputData[m_iColumNum++]);
-        temp.Time = Convert.ToSingle(inputData[m_iColumNum++]);
+        temp.Time = Convert.ToSingle(inputData[m_iColumNum++], System.Globalization.CultureInfo.InvariantCulture);
         temp.Lab_Point = Convert.ToUInt64(inputData[m_iColumNum++]);
 
         dicData.Add(temp.ID, temp);
@@ -364,7 +364,7 @@ public class ShopTable : CSVParser
         temp.ItemID = Convert.ToInt32(inputData[m_iColumNum++]);
         temp.NameID = Convert.ToInt32(inputData[m_iColumNum++]);
         temp.PayType = Convert.ToInt32(inputData[m_iColumNum++]);
-        temp.PayValue = Convert.ToSingle(inputData[m_iColumNum++]);
+        temp.PayValue = Convert.ToSingle(inputData[m_iColumNum++], System.Globalization.CultureInfo.InvariantCulture);
         temp.ChargeValue = Convert.ToInt32(inputData[m_iColumNum++]);
 
         dicData.Add(temp.ItemID, temp);

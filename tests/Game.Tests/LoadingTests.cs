@@ -1,3 +1,4 @@
+using System.Globalization;
 using Xunit;
 
 // Issue 8: the loading scene into the lobby.
@@ -46,4 +47,23 @@ public class LoadingTests
 		}
 	}
 
+	// Find 13: on a device whose region writes decimals with a comma, the tables still read as written.
+	[Fact]
+	public void CommaDecimalRegion_ReadsTheShopPrices()
+	{
+		CultureInfo pCulture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			using (GameRun run = new GameRun())
+			{
+				run.Do("wait 4");
+				Assert.Equal(0.99f, ShopTable.GetDataID(4).PayValue);
+			}
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = pCulture;
+		}
+	}
 }
