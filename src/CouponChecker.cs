@@ -33,10 +33,9 @@ public class CouponChecker : MonoBehaviour {
 	{
 		string strCode = code.ToString();
 		
-		if ( code == CouponChecker.ReturnCode.OK )
+		int iResult = 0;
+		if ( code == CouponChecker.ReturnCode.OK && int.TryParse(result, out iResult) )
 		{
-			int iResult = System.Convert.ToInt32(result);
-
 			switch(iResult)
 			{
 			case 100:
