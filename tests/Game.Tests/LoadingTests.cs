@@ -1,3 +1,4 @@
+using System.Globalization;
 using Xunit;
 
 // Issue 8: the loading scene into the lobby.
@@ -27,6 +28,42 @@ public class LoadingTests
 			Assert.Null(UnityEngine.Object.FindObjectOfType<GameController>());
 			run.Do("call MessageVersionPopup Ok");
 			Assert.True(UnityEngine.EngineHost.QuitRequested);
+		}
+	}
+
+	// A coupon check while loading, its answer just after the version's (find 15) or started just after the version's
+	// answer (find 1): the accepted build still reaches the title.
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void CouponCheckWhileLoading_KeepsTheVersionAnswer(bool bAfterVersion)
+	{
+		using (GameRun run = new GameRun())
+		{
+			if (bAfterVersion)
+				run.Do("wait 0.03");
+			run.Do("call BundleVersionChecker CheckCoupon X1", "wait 4");
+			Assert.Contains("music: Lobby_BGM_1", run.Screen);
+		}
+	}
+
+	// Find 13: on a device whose region writes decimals with a comma, the tables still read as written.
+	[Fact]
+	public void CommaDecimalRegion_ReadsTheShopPrices()
+	{
+		CultureInfo pCulture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			using (GameRun run = new GameRun())
+			{
+				run.Do("wait 4");
+				Assert.Equal(0.99f, ShopTable.GetDataID(4).PayValue);
+			}
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = pCulture;
 		}
 	}
 }
