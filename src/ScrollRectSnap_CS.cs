@@ -125,7 +125,7 @@ public class ScrollRectSnap_CS : MonoBehaviour {
                     float curX = listScrollItem[i].anchoredPosition.x;
                     float curY = listScrollItem[i].anchoredPosition.y;
 
-                    Vector2 newAnchoredPos = new Vector2(curX, curY + (ObjectLength * ObjectDistance));
+                    Vector2 newAnchoredPos = new Vector2(curX + (ObjectLength * ObjectDistance), curY);
                     listScrollItem[i].anchoredPosition = newAnchoredPos;
                 }
                 if (distReposition[i] < -1500F)
@@ -133,7 +133,7 @@ public class ScrollRectSnap_CS : MonoBehaviour {
                     float curX = listScrollItem[i].anchoredPosition.x;
                     float curY = listScrollItem[i].anchoredPosition.y;
 
-                    Vector2 newAnchoredPos = new Vector2(curX, curY - (ObjectLength * ObjectDistance));
+                    Vector2 newAnchoredPos = new Vector2(curX - (ObjectLength * ObjectDistance), curY);
                     listScrollItem[i].anchoredPosition = newAnchoredPos;
                 }
                 
