@@ -89,7 +89,7 @@ public class ScrollRectSnap_HCS : MonoBehaviour {
 
         ObjectDistance = 0F;
         if(listScrollItem.Count >= 2) {
-            ObjectDistance = (int)Mathf.Abs(listScrollItem[listScrollItem.Count-1].GetComponent<RectTransform>().anchoredPosition.x 
+            ObjectDistance = (int)Mathf.Abs(listScrollItem[1].GetComponent<RectTransform>().anchoredPosition.x 
                                           - listScrollItem[0].GetComponent<RectTransform>().anchoredPosition.x);
         }
 
@@ -112,7 +112,7 @@ public class ScrollRectSnap_HCS : MonoBehaviour {
                         float curX = listScrollItem[i].GetComponent<RectTransform>().anchoredPosition.x;
                         float curY = listScrollItem[i].GetComponent<RectTransform>().anchoredPosition.y;
 
-                        Vector2 newAnchoredPos = new Vector2(curX, curY + (ObjectLength * ObjectDistance));
+                        Vector2 newAnchoredPos = new Vector2(curX + (ObjectLength * ObjectDistance), curY);
                         listScrollItem[i].GetComponent<RectTransform>().anchoredPosition = newAnchoredPos;
                     }
                     if (distReposition[i] < -1500F)
@@ -120,7 +120,7 @@ public class ScrollRectSnap_HCS : MonoBehaviour {
                         float curX = listScrollItem[i].GetComponent<RectTransform>().anchoredPosition.x;
                         float curY = listScrollItem[i].GetComponent<RectTransform>().anchoredPosition.y;
 
-                        Vector2 newAnchoredPos = new Vector2(curX, curY - (ObjectLength * ObjectDistance));
+                        Vector2 newAnchoredPos = new Vector2(curX - (ObjectLength * ObjectDistance), curY);
                         listScrollItem[i].GetComponent<RectTransform>().anchoredPosition = newAnchoredPos;
                     }
                 }
