@@ -215,9 +215,10 @@ public class ScrollRectSnap_VCSB : MonoBehaviour {
 					if(pBook != null)
 					{
 						// The row moved to the bottom shows the recipe five past the start index.
-						// For example, start index 3 shows recipe 8.
+						// For example, start index 3 shows recipe 8; at the cap there is none past the last.
 						int iNum = iCurStartIndex+5;
-						pBook.SetItemIcon(listRecipeItem[iNum], bIsSelectedMode);
+						if(iNum < listRecipeItem.Count)
+							pBook.SetItemIcon(listRecipeItem[iNum], bIsSelectedMode);
 					}
 				}
 			}
