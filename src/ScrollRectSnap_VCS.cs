@@ -60,6 +60,7 @@ public class ScrollRectSnap_VCS : MonoBehaviour {
 			Destroy (listScrollItem [i]);
 		}
 		listScrollItem.Clear ();
+		iCurStartIndex = 0;
 	}
 
 	/// <summary>
