@@ -113,9 +113,13 @@ public class ScrollRectRotation : MonoBehaviour {
 
 
 
-        float fCurZ = target.localRotation.z * Mathf.Rad2Deg;
+        // The wheel's turn about z, 0..360 degrees (a quaternion holds half the angle); past the middle of the
+        // empty arc after the last item, the wheel is nearer the first item.
+        float fCurZ = (Mathf.Atan2(target.localRotation.z, target.localRotation.w) * 2F * Mathf.Rad2Deg + 360F) % 360F;
+        if (fCurZ > 180F + (m_ObjectList.Count - 1) * 15F)
+            fCurZ -= 360F;
 
-        iCurAngleIndex = (int)((fCurZ + 7.5F) / 15F);
+        iCurAngleIndex = (int)((fCurZ + 15F) / 30F);
 
         if (iCurAngleIndex <= 0){
             iCurAngleIndex = 0;

@@ -93,6 +93,8 @@ public static class SceneTable
 		// The next area's countdown lies on its first text, its price on its coin card (SceneStage.SetAreaInfo's child order).
 		pGC.StageScene.txtUnLockTime.transform.SetParent(pGC.StageScene.NextArea.transform.GetChild(1), false);
 		pGC.StageScene.UnLockGem.transform.SetParent(pGC.StageScene.NextArea.transform.GetChild(3), false);
+		// The area wheel turns about z, where its snap angles lie (ScrollRectRotation: Quaternion.Euler(0, 0, angle)).
+		pGC.StageScene.RotateControlPanel.Axis = new Vector3(0f, 0f, 1f);
 		// The lab coin lies on the lab mode's panel.
 		pGC.GameScene.LabCointText.transform.SetParent(pGC.GameScene.LabMode.transform, false);
 		// The shop's no-video message lies on its lock panel.

@@ -44,6 +44,12 @@ namespace UnityEngine
 			return a + (b - a) * Clamp01(t);
 		}
 
+		// The angle of the point (x, y) from the x axis, in radians, -PI..PI.
+		public static float Atan2(float y, float x)
+		{
+			return (float)Math.Atan2(y, x);
+		}
+
 		// Goes from 0 up to length and back down as t grows.
 		public static float PingPong(float t, float length)
 		{

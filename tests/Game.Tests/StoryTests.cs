@@ -367,4 +367,18 @@ public class StoryTests
 			Assert.Equal(1, run.GI.GetCurrentAreaID());
 		}
 	}
+
+	[Fact]
+	public void AreaWheel_TurnedBackFromTheTenthArea_StopsAtTheEighth()
+	{
+		using (GameRun run = new GameRun())
+		{
+			// Every area cleared: the wheel's ten areas lie 30 degrees apart, and it rests on the tenth (270 degrees).
+			run.Do("wait 4", "call SceneTitle GoMainScene 1", "wait 5", "call GameController CheckCoupon S1s51b", "wait 2", "call MessagePopup Ok", "wait 3");
+			Assert.Equal(9, run.GI.GetCurrentAreaID());
+			// Its handle pulled left turns it back 64 degrees, to 206: nearest the eighth area (210).
+			run.Do("call ScrollRectRotation DragStart", "drag valuetarget -320 0", "call ScrollRectRotation DragEnd");
+			Assert.Equal(7, run.GI.GetCurrentAreaID());
+		}
+	}
 }
