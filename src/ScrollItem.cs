@@ -26,6 +26,7 @@ public class ScrollItem : MonoBehaviour {
     float fStartXLocation;
     float fTargetY;
     float fStartY;
+    Vector2 vFirstSize;
     public float fLimitTop;
     public float fLimitBottom;
 
@@ -37,6 +38,7 @@ public class ScrollItem : MonoBehaviour {
     {
         pRT = GetComponent<RectTransform>();
         pBC = GetComponent<BoxCollider2D>();        
+        vFirstSize = pBC.size;
         vStartLocation = pRT.localPosition;
         fStartXLocation = vStartLocation.x;
         fFirstYLocation = vStartLocation.y;
@@ -188,6 +190,10 @@ public class ScrollItem : MonoBehaviour {
 		int iSize = listItem.Count;
         float height = iSize * fHeightDistance;
 
+        // A list that scrolled before starts again from its first place and collider size.
+        vStartLocation.y = fFirstYLocation;
+        pRT.localPosition = vStartLocation;
+        pBC.size = vFirstSize;
         fLimitTop = vStartLocation.y;
         fLimitBottom = vStartLocation.y;
         bScroll = false;
