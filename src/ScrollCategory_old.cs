@@ -18,6 +18,7 @@ public class ScrollCategory_old : MonoBehaviour {
     float fMaxTime = 0.5f;
     float fFirstYLocation;
     float fStartXLocation;
+    Vector2 vFirstSize;
 
     public Vector3 vItemLocation = Vector3.zero;
     public Vector3 vStartLocation = Vector3.zero;
@@ -41,6 +42,7 @@ public class ScrollCategory_old : MonoBehaviour {
     {
         pRT = GetComponent<RectTransform>();
         pBC = GetComponent<BoxCollider2D>();
+        vFirstSize = pBC.size;
 
         vStartLocation = pRT.localPosition;
         fStartXLocation = vStartLocation.x;
@@ -127,9 +129,9 @@ public class ScrollCategory_old : MonoBehaviour {
     {
         if (CurSelectedCategory >= 0)
         {
-            // The box collider is turned off while an entry is selected so the list cannot be
-            // dragged.
-            pBC.enabled = false;
+            // The box collider comes back on with the selection cleared, so the list can be
+            // dragged again.
+            pBC.enabled = true;
 
             for (int i = 0; i < listItem.Count; i++)
             {
@@ -275,6 +277,10 @@ public class ScrollCategory_old : MonoBehaviour {
     {
         int iMax = listItem.Count;
         float fHeight = fHeightDistance * (iMax);
+        // A list that scrolled before starts again from its first place and collider size.
+        vStartLocation.y = fFirstYLocation;
+        gameObject.transform.localPosition = vStartLocation;
+        pBC.size = vFirstSize;
         fLimitTop = vStartLocation.y;
         fLimitBottom = vStartLocation.y;
 
