@@ -38,7 +38,7 @@ public class SceneGameTutorial : MonoBehaviour {
 
         // Escape only opens the quit prompt while a sequence is current (ID not -1) and no message
         // popup is already open. This prevents stacking a second prompt over the first.
-        if( Input.GetKeyDown(KeyCode.Escape) && seqMng.GetCurrentActionID()!=-1 && !MyGameManager.GetGC().mMessagePopup.gameObject.activeSelf)
+        if( Input.GetKeyDown(KeyCode.Escape) && seqMng.GetCurrentActionID()!=(int)eTutorialID.eTutorialID_None && !MyGameManager.GetGC().mMessagePopup.gameObject.activeSelf)
         {            
             ShowTutorialExitMessageBox();
         }
