@@ -27,15 +27,13 @@ public class SaveTest : Singleton<SaveTest>{
 
     public void GameInfoFileSave(){
 
-        strData = SerializeObject(myGameData); ;
+        strData = SerializeObject(myGameData);
         DataSave();
 	}
 
     public bool FileLoad(){
 
-        string data = LoadXmlFromEncryptFile(_FileLocation + "//" + _FileName, mCryptoProvider);
-
-        strData = data;
+        strData = LoadXmlFromEncryptFile(_FileLocation + "//" + _FileName, mCryptoProvider);
 
         if (strData == null) {
 
