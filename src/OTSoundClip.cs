@@ -14,7 +14,7 @@ public class OTSoundClip
         {
             if (url == String.Empty) return true;
 
-            return clip.isReadyToPlay;;
+            return clip.isReadyToPlay;
         }
     }
 
