@@ -48,7 +48,7 @@ public class EffectColud : MonoBehaviour {
     {
         // Speed lies between 1 and 50 or -1 and -50 if Next(n) returns 0 to n-1; a result of 0
         // is moved to -1, so every cloud moves and despawns.
-        CurSpeed = 50f - (float)Well512.Next(100);
+        CurSpeed = 50f - Well512.Next(100);
         if (CurSpeed <= 0f)
             CurSpeed -= 1f;
         Vector3 vPos = Vector3.zero;
@@ -64,9 +64,7 @@ public class EffectColud : MonoBehaviour {
             vPos.x = 500f;
         }
         // Height ranges from 500 down to about -99 under the same 0 to n-1 assumption.
-        float fTemp = 500f - (float)Well512.Next(600);
-
-        vPos.y = fTemp;
+        vPos.y = 500f - Well512.Next(600);
         transform.localPosition = vPos;
 
         bMove = true;
