@@ -284,8 +284,7 @@ public class ViewCategoryItem : MonoBehaviour {
 				iTween.MoveTo(newItem, iTween.Hash("islocal", true, "x", m_listItemLocation[iCurCount].x, "y", m_listItemLocation[iCurCount].y, "easeType", "easeOutCirc",
 					"time", 0.25f, "delay", fDelay));
 
-				float fScale = 0.8f;
-				iTween.ScaleTo(newItem, iTween.Hash("islocal", true, "x", fScale, "y", fScale, "z", fScale, "easeType", "easeOutCirc",
+				iTween.ScaleTo(newItem, iTween.Hash("islocal", true, "x", fScaleValue, "y", fScaleValue, "z", fScaleValue, "easeType", "easeOutCirc",
 					"time", 0.25f, "delay", fDelay));
 			}
 			else
