@@ -394,11 +394,11 @@ public class ScrollCategory : MonoBehaviour {
 
         for (int i = 0; i < listItem.Count; i++)
         { 
-            RectTransform rt2 = listItem[i].GetComponent<RectTransform>();
-            Vector2 newPosition = rt2.anchoredPosition;
+            RectTransform rtItem = listItem[i].GetComponent<RectTransform>();
+            Vector2 newPosition = rtItem.anchoredPosition;
             // Lays items downward from the top: item 0 at -100, item 1 at -250, item 2 at -400.
             newPosition.y = -((i) * categoryHeight + categoryHeightStartOffset);
-            rt2.anchoredPosition = newPosition;
+            rtItem.anchoredPosition = newPosition;
         }
 
         return;
