@@ -126,11 +126,11 @@ public class ScrollItem : MonoBehaviour {
         
         if(newItem != null)
         {            
-            Transform Item = newItem.transform;
-		    Item.SetParent(ItemParent, false);		    
-            Vector3 pos = Item.transform.localPosition;
+            Transform tr = newItem.transform;
+		    tr.SetParent(ItemParent, false);		    
+            Vector3 pos = tr.transform.localPosition;
             pos.z = -10;
-            Item.transform.localPosition = pos;
+            tr.transform.localPosition = pos;
 		    GameItem gi = newItem.GetComponent<GameItem>();
 		    if(gi != null)
 		    {
@@ -204,10 +204,10 @@ public class ScrollItem : MonoBehaviour {
         if (iMoveCount > 0 )
         {
             bScroll = true;
-            Vector2 temp = pBC.size;
-            temp.y = height;
-            pBC.size = temp;
-            pRT.sizeDelta = temp;
+            Vector2 vSize = pBC.size;
+            vSize.y = height;
+            pBC.size = vSize;
+            pRT.sizeDelta = vSize;
             fLimitTop = fFirstYLocation - (70 * iMoveCount);
             fLimitBottom = fFirstYLocation + (70 * iMoveCount);
             pRT.transform.localPosition = new Vector3(pRT.transform.localPosition.x, fLimitTop, pRT.transform.localPosition.z);
