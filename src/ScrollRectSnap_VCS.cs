@@ -76,7 +76,7 @@ public class ScrollRectSnap_VCS : MonoBehaviour {
 		distance = new float[ObjectLength];  
 		distReposition = new float[ObjectLength];
 		
-		ObjectDistance = 0.0f;;
+		ObjectDistance = 0.0f;
 		if(listScrollItem.Count >= 2)
 		{
 			// Row spacing comes from the first two rows, so rows must sit at equal vertical steps.
