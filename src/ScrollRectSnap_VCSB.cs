@@ -194,9 +194,8 @@ public class ScrollRectSnap_VCSB : MonoBehaviour {
 					BookItem pBook = listScrollItem[i].GetComponent<BookItem>();
 					if(pBook != null)
 					{
-						int iNum = iCurStartIndex;
 						// The row moved to the top shows the recipe at the current start index.
-						pBook.SetItemIcon(listRecipeItem[iNum], bIsSelectedMode);
+						pBook.SetItemIcon(listRecipeItem[iCurStartIndex], bIsSelectedMode);
 					}
 				}
 				if(distReposition[i] < fLimitScrollTop)
