@@ -157,7 +157,7 @@ public class SceneStage : MonoBehaviour
 
             // Only areas whose status is 5 or more get an object; lower ones are skipped entirely
             // and receive no panel item.
-            if (pSaveStage.StageStatus() >= 5)
+            if (pSaveStage.StageStatus() >= (int)Constants.Stage.Start)
             {
                 string strAreaPrefab = "Prefabs/SceneMain/Area/Area_" + (i + 1).ToString("000");
                 GameObject pAreaTemplate = Resources.Load<GameObject>(strAreaPrefab);
@@ -191,7 +191,7 @@ public class SceneStage : MonoBehaviour
                                 pSubStage.IsSelected(false);
                                 pSubStage.StageIndex = j;
                             }
-                            if (pSaveStage.SubStageClearInfo[j] >= 10)
+                            if (pSaveStage.SubStageClearInfo[j] >= (int)Constants.Stage.Clear)
                             {
                                 pCtl.StageActive(j, true);
 
@@ -267,7 +267,7 @@ public class SceneStage : MonoBehaviour
             SaveStageInfo pSaveStage = MyGameManager.GetGI().GetStageInfo(iArea);
             // A clear value of exactly 5 marks the last area's stage as newly reached; its button
             // is swapped for a "new" copy placed at the same spot.
-            if (pSaveStage.StageClearInfo == 5)
+            if (pSaveStage.StageClearInfo == (int)Constants.Stage.Start)
             {
                 int iSubStage = MyGameManager.GetGI().GetLastStageID();
                 // Child index is taken as the area index, which holds only while every area below
@@ -354,7 +354,7 @@ public class SceneStage : MonoBehaviour
         {
             int iNextArea = iSelectedArea + 1;
             SaveStageInfo pSaveStage = MyGameManager.GetGI().GetStageInfo(iSelectedArea);
-            if (pSaveStage.StageClearInfo == 10)
+            if (pSaveStage.StageClearInfo == (int)Constants.Stage.Clear)
             {
                 SaveStageInfo pNextSaveStage = MyGameManager.GetGI().GetStageInfo(iNextArea);
                 UI_TweenAlpha pAlpha = NextArea.GetComponent<UI_TweenAlpha>();
@@ -469,7 +469,7 @@ public class SceneStage : MonoBehaviour
         if (pCurrArea != null)
         {
             SaveStageInfo pCurSaveStage = MyGameManager.GetGI().GetStageInfo(iSelectedArea);
-            if (pCurSaveStage.StageClearInfo >= 5)
+            if (pCurSaveStage.StageClearInfo >= (int)Constants.Stage.Start)
             {
             }
         }
