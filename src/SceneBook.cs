@@ -191,7 +191,7 @@ public class SceneBook : MonoBehaviour
 	{
 		if (Book_Category != null)
 		{
-			GameObject pObj = GameObject.Instantiate(Book_Category) as GameObject;
+			GameObject pObj = GameObject.Instantiate(Book_Category);
 			if (pObj != null)
 			{
 				// Passing false keeps the prefab's local layout instead of its world position.
@@ -215,7 +215,7 @@ public class SceneBook : MonoBehaviour
 	{
 		if (Book_Item != null)
 		{
-			GameObject pObj = GameObject.Instantiate(Book_Item) as GameObject;
+			GameObject pObj = GameObject.Instantiate(Book_Item);
 			if (pObj != null)
 			{
 				pObj.transform.SetParent(ItemContentParent);

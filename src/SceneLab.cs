@@ -24,7 +24,7 @@ public class SceneLab : MonoBehaviour
 		int iMaxPage = (LabItemTable.GetDataSize() + 8) / 9;
 		for( int i=0; i<iMaxPage; i++ )
 		{
-			GameObject obj = Instantiate(PageItemPrefab) as GameObject;
+			GameObject obj = Instantiate(PageItemPrefab);
 			obj.transform.SetParent( PageItem_Content_Panel );
 			// Pages sit 600 units apart along x, so page 2 starts at x = 1200.
 			obj.transform.localPosition = new Vector3(i*600, 0f, 0f);

@@ -103,7 +103,7 @@ public class SceneOffice : MonoBehaviour
 
 	public void CreateGainCoinEffect(Transform vLocation, ulong uiCoin)
 	{
-		GameObject obj = Instantiate(CoinEffectPrefab) as GameObject;
+		GameObject obj = Instantiate(CoinEffectPrefab);
 
 		// Parenting without keeping world position, then setting position, places the coin at the
 		// source in world space.

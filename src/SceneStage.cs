@@ -69,7 +69,7 @@ public class SceneStage : MonoBehaviour
         fCloudEffectTime -= Time.deltaTime;
         if (fCloudEffectTime <= 0.0f)
         {
-            fCloudEffectTime = 1.0f + (float)Well512.Next(5);
+            fCloudEffectTime = 1.0f + Well512.Next(5);
 
             // Clouds on both layers count together; spawning stops once more than 5 exist, but the
             // timer is already reset, so the next try is one interval later.
@@ -77,7 +77,7 @@ public class SceneStage : MonoBehaviour
             if (iCloud > 5)
                 return;
 
-            GameObject pCloudObject = (GameObject)GameObject.Instantiate(CloudObject);
+            GameObject pCloudObject = GameObject.Instantiate(CloudObject);
             // Well512.Next(2) >= 1 puts the cloud behind the areas, otherwise in front, about half
             // each if Next(n) returns 0..n-1.
             if (Well512.Next(2) >= 1)
@@ -161,7 +161,7 @@ public class SceneStage : MonoBehaviour
             {
                 string strAreaPrefab = "Prefabs/SceneMain/Area/Area_" + (i + 1).ToString("000");
                 GameObject pAreaTemplate = Resources.Load<GameObject>(strAreaPrefab);
-                pAreaObject = (GameObject)GameObject.Instantiate(pAreaTemplate);
+                pAreaObject = GameObject.Instantiate(pAreaTemplate);
                 pAreaObject.transform.SetParent(AreaScrollView, false);
 
                 // Areas sit 750 units apart on x, so area 2 (i = 2) is at x = 1500.
@@ -284,7 +284,7 @@ public class SceneStage : MonoBehaviour
                         pSub.IsSelected(true);
                     }
                     string strSubStagePrefab = "Prefabs/SceneMain/Area/btn_lob_stg_new";
-                    GameObject pEffectStage = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>(strSubStagePrefab));
+                    GameObject pEffectStage = GameObject.Instantiate(Resources.Load<GameObject>(strSubStagePrefab));
                     pEffectStage.transform.SetParent(pTarget.transform);
                     pEffectStage.transform.localPosition = pObj.transform.localPosition;
                     // The tween is disabled so the copy stays where it was placed instead of
@@ -538,7 +538,7 @@ public class SceneStage : MonoBehaviour
             {
                 for (int i = 0; i < 7 - listSubStage.Count; i++)
                 {
-                    GameObject obj = (GameObject)GameObject.Instantiate(SubStageEmptyPrefab);
+                    GameObject obj = GameObject.Instantiate(SubStageEmptyPrefab);
                     obj.transform.SetParent(SubStageScrollView);
                     obj.transform.localScale = Vector3.one;
                 }
@@ -550,7 +550,7 @@ public class SceneStage : MonoBehaviour
             for (int i = listSubStage.Count - 1; i >= 0; i--)
             {
                 StageData pData = listSubStage[i];
-                GameObject pSubStageObject = (GameObject)GameObject.Instantiate(SubStagePrefab);
+                GameObject pSubStageObject = GameObject.Instantiate(SubStagePrefab);
                 SubStageButton pButton = pSubStageObject.GetComponent<SubStageButton>();
                 StageDataList.Add(pSubStageObject);
 
@@ -731,7 +731,7 @@ public class SceneStage : MonoBehaviour
         yield return new WaitForSeconds(0.75f);
 
         string strSubStagePrefab = "Prefabs/SceneMain/Area/btn_lob_stg_down";
-        GameObject pEffectStage = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>(strSubStagePrefab));
+        GameObject pEffectStage = GameObject.Instantiate(Resources.Load<GameObject>(strSubStagePrefab));
         pEffectStage.transform.SetParent(pArea.transform, false);
 
         Vector3 vStageLocation = pEffectStage.transform.localPosition;
@@ -769,7 +769,7 @@ public class SceneStage : MonoBehaviour
         yield return new WaitForSeconds(fWaitValue);
 
         string strSubStageCreateEffectPrefab = "Prefabs/SceneMain/Toon_Smoke";
-        GameObject pCreateEffect = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>(strSubStageCreateEffectPrefab));
+        GameObject pCreateEffect = GameObject.Instantiate(Resources.Load<GameObject>(strSubStageCreateEffectPrefab));
         pCreateEffect.transform.SetParent(pArea.transform, false);
 
         Vector3 vNewLoc = pEffectStage.transform.localPosition;
