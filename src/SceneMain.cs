@@ -74,7 +74,7 @@ public class SceneMain : MonoBehaviour
 
 		// The first child of the lab and office buttons holds the locked caption text in its own
 		// first child.
-		Transform UnderConstruction = Menu[1].transform.GetChild(0);
+		Transform UnderConstruction = Menu[(int)eInvencityMenu.eIM_Lab].transform.GetChild(0);
 		if( UnderConstruction != null )
 		{
 			Text text = UnderConstruction.GetChild(0).GetComponent<Text>();
@@ -84,7 +84,7 @@ public class SceneMain : MonoBehaviour
 			}
 		}
 
-		UnderConstruction = Menu[4].transform.GetChild(0);
+		UnderConstruction = Menu[(int)eInvencityMenu.eIM_Office].transform.GetChild(0);
 		if( UnderConstruction != null )
 		{
 			Text text = UnderConstruction.GetChild(0).GetComponent<Text>();
@@ -106,7 +106,7 @@ public class SceneMain : MonoBehaviour
 		ResetSelectionEffect();
 
 		// The lab entry at index 1 never shows the select light.
-		if(iIndex != 1)
+		if(iIndex != (int)eInvencityMenu.eIM_Lab)
 			MenuSelectEffect[iIndex].SetActive(true);
 
 		ChangeMenu(iIndex);
