@@ -24,19 +24,19 @@ public class SceneLab : MonoBehaviour
 		int iMaxPage = (LabItemTable.GetDataSize() + 8) / 9;
 		for( int i=0; i<iMaxPage; i++ )
 		{
-			GameObject obj = Instantiate(PageItemPrefab);
-			obj.transform.SetParent( PageItem_Content_Panel );
+			GameObject pPage = Instantiate(PageItemPrefab);
+			pPage.transform.SetParent( PageItem_Content_Panel );
 			// Pages sit 600 units apart along x, so page 2 starts at x = 1200.
-			obj.transform.localPosition = new Vector3(i*600, 0f, 0f);
-			obj.transform.localScale = Vector3.one;
-			PageItem	pItem = obj.GetComponent<PageItem>();
+			pPage.transform.localPosition = new Vector3(i*600, 0f, 0f);
+			pPage.transform.localScale = Vector3.one;
+			PageItem	pItem = pPage.GetComponent<PageItem>();
 			if( pItem != null )
 			{
 				pItem.InitPage( i );
 			}			
 			if( ScrollControlPanel != null )
 			{
-				ScrollControlPanel.AddItem( obj );
+				ScrollControlPanel.AddItem( pPage );
 			}
 		}
 

@@ -121,7 +121,7 @@ public class SceneMain : MonoBehaviour
 		Button lab = Menu[(int)eInvencityMenu.eIM_Lab].gameObject.GetComponent<Button>();
 		if(lab != null)
 		{
-			Transform obj = lab.transform.FindChild("disable");
+			Transform pDisable = lab.transform.FindChild("disable");
 
 			if(MyGameManager.GetGI().IsOpenLab())
 			{
@@ -132,7 +132,7 @@ public class SceneMain : MonoBehaviour
 				if(weldCard != null) weldCard.gameObject.SetActive(false);
 
 				lab.interactable = true;
-				if(obj != null) obj.gameObject.SetActive(false);
+				if(pDisable != null) pDisable.gameObject.SetActive(false);
 			}
 			else
 			{
@@ -143,7 +143,7 @@ public class SceneMain : MonoBehaviour
 				if(weldCard != null) weldCard.gameObject.SetActive(true);
 
 				lab.interactable = false;
-				if(obj != null) obj.gameObject.SetActive(true);
+				if(pDisable != null) pDisable.gameObject.SetActive(true);
 			}
 		}
 	}
@@ -154,7 +154,7 @@ public class SceneMain : MonoBehaviour
 
 		if(office != null)
 		{
-			Transform obj = office.transform.FindChild("disable");
+			Transform pDisable = office.transform.FindChild("disable");
 
 			if(MyGameManager.GetGI().IsOpenOffice())
 			{
@@ -165,7 +165,7 @@ public class SceneMain : MonoBehaviour
 				if(weldCard != null) weldCard.gameObject.SetActive(false);
 
 				office.interactable = true;
-				if(obj != null) obj.gameObject.SetActive(false);
+				if(pDisable != null) pDisable.gameObject.SetActive(false);
 			}
 			else
 			{
@@ -176,7 +176,7 @@ public class SceneMain : MonoBehaviour
 				if(weldCard != null) weldCard.gameObject.SetActive(true);
 
 				office.interactable = false;
-				if(obj != null) obj.gameObject.SetActive(true);
+				if(pDisable != null) pDisable.gameObject.SetActive(true);
 			}
 		}
 	}

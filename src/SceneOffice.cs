@@ -103,14 +103,14 @@ public class SceneOffice : MonoBehaviour
 
 	public void CreateGainCoinEffect(Transform vLocation, ulong uiCoin)
 	{
-		GameObject obj = Instantiate(CoinEffectPrefab);
+		GameObject pCoin = Instantiate(CoinEffectPrefab);
 
 		// Parenting without keeping world position, then setting position, places the coin at the
 		// source in world space.
-		obj.transform.SetParent( CoinDestination, false );
-		obj.transform.position = vLocation.position;
+		pCoin.transform.SetParent( CoinDestination, false );
+		pCoin.transform.position = vLocation.position;
 
-		TargetTracer tracer = obj.GetComponent<TargetTracer>();
+		TargetTracer tracer = pCoin.GetComponent<TargetTracer>();
 		if( tracer != null )
 		{
 			// The tracer is reset before its target and amount are set so it starts moving from

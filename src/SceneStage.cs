@@ -538,9 +538,9 @@ public class SceneStage : MonoBehaviour
             {
                 for (int i = 0; i < 7 - listSubStage.Count; i++)
                 {
-                    GameObject obj = GameObject.Instantiate(SubStageEmptyPrefab);
-                    obj.transform.SetParent(SubStageScrollView);
-                    obj.transform.localScale = Vector3.one;
+                    GameObject pEmptyObject = GameObject.Instantiate(SubStageEmptyPrefab);
+                    pEmptyObject.transform.SetParent(SubStageScrollView);
+                    pEmptyObject.transform.localScale = Vector3.one;
                 }
             }
 
