@@ -52,7 +52,7 @@ public class SceneTitle : MonoBehaviour {
 		{
 			if (TitleAni.isPlaying == false)
 			{
-				MyGameManager.GetGC().SelectScene(100, false);
+				MyGameManager.GetGC().SelectScene(GameControll.SCENENUM.MAINMENU, false);
 			}
 		}
 
