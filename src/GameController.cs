@@ -1195,4 +1195,12 @@ public class GameController : MonoBehaviour {
 	{
 		OfficeScene.CreateGainCoinEffect(vLocation, uiCoin);
 	}
+
+	/// <summary>
+	/// Scene numbers for SelectScene.
+	/// </summary>
+	public static class SCENENUM
+	{
+		public const int MAINMENU = 100;
+	}
 }

@@ -196,7 +196,7 @@ public class MessagePopup : MonoBehaviour
                 break;
 
             case 1003: // 튜토리얼 취소
-                MyGameManager.GetGC().SelectScene(GameControll.SCENENUM.MAINMENU, true);
+                MyGameManager.GetGC().SelectScene(GameController.SCENENUM.MAINMENU, true);
                 break;
 
             case 1005:
@@ -207,7 +207,7 @@ public class MessagePopup : MonoBehaviour
                 // switch follows.
                 MyGameManager.CurStageSave(MyGameManager.GetGC().GameScene);
 
-                MyGameManager.GetGC().SelectScene(GameControll.SCENENUM.MAINMENU, true);
+                MyGameManager.GetGC().SelectScene(GameController.SCENENUM.MAINMENU, true);
                 break;
 
             // Types 1003, 1006 and 1009 do not re-enable touch here, unlike 1001.
@@ -242,7 +242,7 @@ public class MessagePopup : MonoBehaviour
             MyGameManager.GetGC().RefreshData();
             MyGameManager.GetGC().ResetTutorial();
 
-            MyGameManager.GetGC().SelectScene(GameControll.SCENENUM.MAINMENU, true);
+            MyGameManager.GetGC().SelectScene(GameController.SCENENUM.MAINMENU, true);
             MyGameManager.GetGC().RefreshMenu();
             MyGameManager.GetIM().TouchEnable();
         }        
