@@ -123,9 +123,9 @@ public class GameController : MonoBehaviour {
 			if(GameMode == 104)
 			{
 				if(!mOfficeMessagePopup.gameObject.activeSelf && !mMessagePopup.gameObject.activeSelf)
-					SelectScene(100, false);
+					SelectScene(SCENENUM.MAINMENU, false);
 			}
-			else if(GameMode != 100)
+			else if(GameMode != SCENENUM.MAINMENU)
 			{
 				if(GameMode == 103 && BookScene.IsSelectMode())
 					SelectScene(104, false);
@@ -141,13 +141,13 @@ public class GameController : MonoBehaviour {
 						}
 						
 						MyGameManager.CurStageSave(MyGameManager.GetGC().GameScene);
-						MyGameManager.GetGC().SelectScene(100, true);
+						MyGameManager.GetGC().SelectScene(SCENENUM.MAINMENU, true);
 					}
 					else
-						MyGameManager.GetGC().SelectScene(100, true);
+						MyGameManager.GetGC().SelectScene(SCENENUM.MAINMENU, true);
 				}
 				else
-					SelectScene(100, false);
+					SelectScene(SCENENUM.MAINMENU, false);
 			}
 			else
 			{
@@ -180,13 +180,13 @@ public class GameController : MonoBehaviour {
 			else
 			{
 				MyGameManager.CurStageSave(MyGameManager.GetGC().GameScene);
-				MyGameManager.GetGC().SelectScene(100, true);
+				MyGameManager.GetGC().SelectScene(SCENENUM.MAINMENU, true);
 			}
 			
 		}
 		else
 		{
-			MyGameManager.GetGC().SelectScene(100, true);
+			MyGameManager.GetGC().SelectScene(SCENENUM.MAINMENU, true);
 		}
 	}
 	
@@ -528,7 +528,7 @@ public class GameController : MonoBehaviour {
 		case 103:
 			BookScene.RemoveObejct();
 			break;
-		case 100:
+		case SCENENUM.MAINMENU:
 			StageScene.ResetAll();
 			break;
 		case 105: break;
@@ -538,7 +538,7 @@ public class GameController : MonoBehaviour {
 		
 		switch(iScene)
 		{
-		case 100:	// main
+		case SCENENUM.MAINMENU:	// main
 			InitMainStage();
 			break;
 		case 101:	// lab
@@ -589,7 +589,7 @@ public class GameController : MonoBehaviour {
 		case 103:
 			BookScene.RemoveObejct();
 			break;
-		case 100:
+		case SCENENUM.MAINMENU:
 			StageScene.ResetAll();
 			break;
 		case 105: break;
@@ -599,7 +599,7 @@ public class GameController : MonoBehaviour {
 		
 		switch(iScene)
 		{
-		case 100:	// main
+		case SCENENUM.MAINMENU:	// main
 			InitMainStage();
 			break;
 		case 101:	// lab
@@ -940,7 +940,7 @@ public class GameController : MonoBehaviour {
 	{
 		switch(iScene)
 		{
-		case 100:	// main
+		case SCENENUM.MAINMENU:	// main
 			InitMainStage();
 			break;
 		case 101:	// lab
@@ -1059,7 +1059,7 @@ public class GameController : MonoBehaviour {
 		
 		InitMainStage((iResult == 1));
 		
-		GameMode = 100;
+		GameMode = SCENENUM.MAINMENU;
 
 		if(bChangeArea == true && MyGameManager.GetGI().GetGameData.OfficeTutorial == 0)
 		{
