@@ -151,7 +151,7 @@ public class GameController : MonoBehaviour {
 			}
 			else
 			{
-				ShowMessageBox(1002, 55, 56);
+				ShowMessageBox(Message.MSGBOX_ID.GAMEQUIT, 55, 56);
 			}
 				
 		}
@@ -472,7 +472,7 @@ public class GameController : MonoBehaviour {
 		if(MyGameManager.GetGI().SpendCoin(GameScene.GetCurStageHintGem()) == false)
 		{
 			SoundManager.Instance.Play_Effect_Sound("Error");
-			mMessagePopup.Init(1011, 55, 54);
+			mMessagePopup.Init(1011, SystemTableIndex.desc_cash_coin_short, MsgBoxType.MBT_OK);
 			return;
 		}
 		if(GameScene.FindHintItem())
