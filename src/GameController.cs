@@ -368,8 +368,7 @@ public class GameController : MonoBehaviour {
 				myGold.text = "0";
 			else
 			{
-				string currencyUnit = CommonClass.MyPriceToString (iGold);
-				myGold.text = currencyUnit;
+				myGold.text = CommonClass.MyPriceToString (iGold);
 			}
 		}
 	}
