@@ -353,7 +353,7 @@ public class SceneGame : MonoBehaviour
             if (StageQuestItem[i].HasItem == true)
                 continue;
 
-            if (StageQuestItem[i].ItemType == 1)
+            if (StageQuestItem[i].ItemType == (int)STAGE_GROUP_TYPE.ITEM_USE)
             {
                 ResetCategory();
                 RecipeData pData = RecipeTable.GetDataID(StageQuestItem[i].ItemID);
@@ -367,7 +367,7 @@ public class SceneGame : MonoBehaviour
             if (StageQuestItem[i].HasItem == true)
                 continue;
 
-            if (StageQuestItem[i].ItemType == 2)
+            if (StageQuestItem[i].ItemType == (int)STAGE_GROUP_TYPE.ITEM_EQUIP)
             {
                 ResetCategory();
                 RecipeData pData = RecipeTable.GetDataID(StageQuestItem[i].ItemID);
@@ -491,7 +491,7 @@ public class SceneGame : MonoBehaviour
         {
             for (int i = 0; i < StageQuestItem.Count; i++)
             {
-                if (StageQuestItem[i].ItemType == 2)
+                if (StageQuestItem[i].ItemType == (int)STAGE_GROUP_TYPE.ITEM_EQUIP)
                 {
                     DestroyObject(StageQuestItem[i].ScreenItem);
                 }
@@ -885,7 +885,7 @@ public class SceneGame : MonoBehaviour
             pItemInfo.strPrefabName = StageItemData[i].PrefabName;
             StageQuestItem.Add(pItemInfo);
 
-            if (pItemInfo.ItemType == 2) // 무대위치 
+            if (pItemInfo.ItemType == (int)STAGE_GROUP_TYPE.ITEM_EQUIP) // 무대위치 
             {
                 GameObject pItemObj = Instantiate(Resources.Load(resourcesName+ pItemInfo.strPrefabName)) as GameObject;
 
@@ -932,7 +932,7 @@ public class SceneGame : MonoBehaviour
             pItemInfo = pStageInfo.stageQuestItem[i];
             StageQuestItem.Add(pItemInfo);
 
-            if (pItemInfo.ItemType == 2) // 무대위치 
+            if (pItemInfo.ItemType == (int)STAGE_GROUP_TYPE.ITEM_EQUIP) // 무대위치 
             {
                 _Debug.Log(resourcesName + pItemInfo.strPrefabName);
                 GameObject pItemObj = Instantiate(Resources.Load(resourcesName + pItemInfo.strPrefabName)) as GameObject;
@@ -954,7 +954,7 @@ public class SceneGame : MonoBehaviour
 
             if (pItemInfo.HasItem == true)
             {
-                if (pItemInfo.ItemType == 1 || pItemInfo.ItemType == 2)
+                if (pItemInfo.ItemType == (int)STAGE_GROUP_TYPE.ITEM_USE || pItemInfo.ItemType == (int)STAGE_GROUP_TYPE.ITEM_EQUIP)
                 {
                     ListStageItemID.Add(pItemInfo.ItemID);
                 }
@@ -1124,7 +1124,7 @@ public class SceneGame : MonoBehaviour
     {
         for (int i = 0; i < StageQuestItem.Count; i++)
         {
-            if (StageQuestItem[i].ItemType == 2)
+            if (StageQuestItem[i].ItemType == (int)STAGE_GROUP_TYPE.ITEM_EQUIP)
             {
                 if (StageQuestItem[i].HasItem == false)
                 {
@@ -1157,7 +1157,7 @@ public class SceneGame : MonoBehaviour
         {
             if (StageQuestItem[i].ItemID == iID)
             {
-                if (StageQuestItem[i].ItemType == 2)
+                if (StageQuestItem[i].ItemType == (int)STAGE_GROUP_TYPE.ITEM_EQUIP)
                 {
                     return StageQuestItem[i];
                 }
@@ -1405,7 +1405,7 @@ public class SceneGame : MonoBehaviour
                 pItemInfo.ItemID = CombineResultItemRecipeData.ID;
                 pItemInfo.NameID = CombineResultItemRecipeData.NameID;
                 pItemInfo.CategoryID = CombineResultItemRecipeData.Category;
-                pItemInfo.ItemType = 2;
+                pItemInfo.ItemType = (int)STAGE_GROUP_TYPE.ITEM_EQUIP;
                 pItemInfo.HasItem = true;
                 StageQuestItem.Add(pItemInfo);
             }
