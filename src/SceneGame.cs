@@ -325,8 +325,7 @@ public class SceneGame : MonoBehaviour
     void SetCoinData()
     {
         lCurrentCoin = MyGameManager.GetGI().GetCoin();
-        string text = CommonClass.MyPriceToString(lCurrentCoin);
-        LabCointText.text = text;
+        LabCointText.text = CommonClass.MyPriceToString(lCurrentCoin);
     }
 
     public ulong GetCurrentLabCoin
@@ -1350,14 +1349,14 @@ public class SceneGame : MonoBehaviour
     }
 
     /// <summary>
-    /// bNew is taken in SetCombineItem, before the lab adds the result to the saved item list.
+    /// bNewCombineItem is taken in SetCombineItem, before the lab adds the result to the saved
+    /// item list.
     /// </summary>
     IEnumerator DelayUnActive(float fDelay)
     {
         DestroyObject(CombineEffect);
         yield return new WaitForSeconds(0.1f);
-        bool bNew = bNewCombineItem;
-        NewMessage.SetData(CombineResultItemRecipeData, bNew);
+        NewMessage.SetData(CombineResultItemRecipeData, bNewCombineItem);
         NewMessage.ShowMessage();
         // A result that matches a stage screen item is only hidden here, because
         // CreateCombineResultItemEffect later flies it to that item's position; any other result
@@ -1593,8 +1592,7 @@ public class SceneGame : MonoBehaviour
         MyGameManager.GetIM().TouchDisable();
         BalloonTalk.ShowTouchHand(false);
         BalloonTalk.gameObject.SetActive(true);
-        string text = StringTable.GetDataID(101);
-        BalloonTalk.SetText(text);
+        BalloonTalk.SetText(StringTable.GetDataID(101));
         BalloonTalk.StartTextAnimation(true);
     }
 
@@ -1629,8 +1627,7 @@ public class SceneGame : MonoBehaviour
         {
             if (StageQuestItem[i].ItemType == 0)
             {
-                int iTemp = i/5;
-                fLine = iTemp * 140;
+                fLine = (i / 5) * 140;
 
                 Vector3 vScreenLocation = new Vector3(0, 180 - fLine, 0);
                 if (bSlift == true)
