@@ -253,15 +253,15 @@ public class SceneGame : MonoBehaviour
 
     public void TutorialSelectLItem(int iID)
     {
-        GameItem LItem = LItemView.FindItem(iID);
-        MyGameManager.GetIM().ItemSelect(LItem);
+        GameItem pLItem = LItemView.FindItem(iID);
+        MyGameManager.GetIM().ItemSelect(pLItem);
     }
 
     public void TutorialSelectRItem(int iLID, int iRID)
     {
-        GameItem LItem = LItemView.FindItem(iLID);
-        GameItem RItem = RItemView.FindItem(iRID);
-        MyGameManager.GetIM().CombineItem(LItem, RItem);
+        GameItem pLItem = LItemView.FindItem(iLID);
+        GameItem pRItem = RItemView.FindItem(iRID);
+        MyGameManager.GetIM().CombineItem(pLItem, pRItem);
     }
 
     public void TutorialEffectBackHide()
