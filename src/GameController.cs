@@ -123,9 +123,9 @@ public class GameController : MonoBehaviour {
 			if(GameMode == 104)
 			{
 				if(!mOfficeMessagePopup.gameObject.activeSelf && !mMessagePopup.gameObject.activeSelf)
-					SelectScene(100, false);
+					SelectScene(SCENENUM.MAINMENU, false);
 			}
-			else if(GameMode != 100)
+			else if(GameMode != SCENENUM.MAINMENU)
 			{
 				if(GameMode == 103 && BookScene.IsSelectMode())
 					SelectScene(104, false);
@@ -141,17 +141,17 @@ public class GameController : MonoBehaviour {
 						}
 						
 						MyGameManager.CurStageSave(MyGameManager.GetGC().GameScene);
-						MyGameManager.GetGC().SelectScene(100, true);
+						MyGameManager.GetGC().SelectScene(SCENENUM.MAINMENU, true);
 					}
 					else
-						MyGameManager.GetGC().SelectScene(100, true);
+						MyGameManager.GetGC().SelectScene(SCENENUM.MAINMENU, true);
 				}
 				else
-					SelectScene(100, false);
+					SelectScene(SCENENUM.MAINMENU, false);
 			}
 			else
 			{
-				ShowMessageBox(1002, 55, 56);
+				ShowMessageBox(Message.MSGBOX_ID.GAMEQUIT, 55, 56);
 			}
 				
 		}
@@ -180,13 +180,13 @@ public class GameController : MonoBehaviour {
 			else
 			{
 				MyGameManager.CurStageSave(MyGameManager.GetGC().GameScene);
-				MyGameManager.GetGC().SelectScene(100, true);
+				MyGameManager.GetGC().SelectScene(SCENENUM.MAINMENU, true);
 			}
 			
 		}
 		else
 		{
-			MyGameManager.GetGC().SelectScene(100, true);
+			MyGameManager.GetGC().SelectScene(SCENENUM.MAINMENU, true);
 		}
 	}
 	
@@ -368,8 +368,7 @@ public class GameController : MonoBehaviour {
 				myGold.text = "0";
 			else
 			{
-				string currencyUnit = CommonClass.MyPriceToString (iGold);
-				myGold.text = currencyUnit;
+				myGold.text = CommonClass.MyPriceToString (iGold);
 			}
 		}
 	}
@@ -472,7 +471,7 @@ public class GameController : MonoBehaviour {
 		if(MyGameManager.GetGI().SpendCoin(GameScene.GetCurStageHintGem()) == false)
 		{
 			SoundManager.Instance.Play_Effect_Sound("Error");
-			mMessagePopup.Init(1011, 55, 54);
+			mMessagePopup.Init(1011, SystemTableIndex.desc_cash_coin_short, MsgBoxType.MBT_OK);
 			return;
 		}
 		if(GameScene.FindHintItem())
@@ -528,7 +527,7 @@ public class GameController : MonoBehaviour {
 		case 103:
 			BookScene.RemoveObejct();
 			break;
-		case 100:
+		case SCENENUM.MAINMENU:
 			StageScene.ResetAll();
 			break;
 		case 105: break;
@@ -538,7 +537,7 @@ public class GameController : MonoBehaviour {
 		
 		switch(iScene)
 		{
-		case 100:	// main
+		case SCENENUM.MAINMENU:	// main
 			InitMainStage();
 			break;
 		case 101:	// lab
@@ -589,7 +588,7 @@ public class GameController : MonoBehaviour {
 		case 103:
 			BookScene.RemoveObejct();
 			break;
-		case 100:
+		case SCENENUM.MAINMENU:
 			StageScene.ResetAll();
 			break;
 		case 105: break;
@@ -599,7 +598,7 @@ public class GameController : MonoBehaviour {
 		
 		switch(iScene)
 		{
-		case 100:	// main
+		case SCENENUM.MAINMENU:	// main
 			InitMainStage();
 			break;
 		case 101:	// lab
@@ -940,7 +939,7 @@ public class GameController : MonoBehaviour {
 	{
 		switch(iScene)
 		{
-		case 100:	// main
+		case SCENENUM.MAINMENU:	// main
 			InitMainStage();
 			break;
 		case 101:	// lab
@@ -1059,7 +1058,7 @@ public class GameController : MonoBehaviour {
 		
 		InitMainStage((iResult == 1));
 		
-		GameMode = 100;
+		GameMode = SCENENUM.MAINMENU;
 
 		if(bChangeArea == true && MyGameManager.GetGI().GetGameData.OfficeTutorial == 0)
 		{
@@ -1194,5 +1193,13 @@ public class GameController : MonoBehaviour {
 	public void CreateGainEffect(Transform vLocation, ulong uiCoin)
 	{
 		OfficeScene.CreateGainCoinEffect(vLocation, uiCoin);
+	}
+
+	/// <summary>
+	/// Scene numbers for SelectScene.
+	/// </summary>
+	public static class SCENENUM
+	{
+		public const int MAINMENU = 100;
 	}
 }

@@ -253,15 +253,15 @@ public class SceneGame : MonoBehaviour
 
     public void TutorialSelectLItem(int iID)
     {
-        GameItem LItem = LItemView.FindItem(iID);
-        MyGameManager.GetIM().ItemSelect(LItem);
+        GameItem pLItem = LItemView.FindItem(iID);
+        MyGameManager.GetIM().ItemSelect(pLItem);
     }
 
     public void TutorialSelectRItem(int iLID, int iRID)
     {
-        GameItem LItem = LItemView.FindItem(iLID);
-        GameItem RItem = RItemView.FindItem(iRID);
-        MyGameManager.GetIM().CombineItem(LItem, RItem);
+        GameItem pLItem = LItemView.FindItem(iLID);
+        GameItem pRItem = RItemView.FindItem(iRID);
+        MyGameManager.GetIM().CombineItem(pLItem, pRItem);
     }
 
     public void TutorialEffectBackHide()
@@ -325,8 +325,7 @@ public class SceneGame : MonoBehaviour
     void SetCoinData()
     {
         lCurrentCoin = MyGameManager.GetGI().GetCoin();
-        string text = CommonClass.MyPriceToString(lCurrentCoin);
-        LabCointText.text = text;
+        LabCointText.text = CommonClass.MyPriceToString(lCurrentCoin);
     }
 
     public ulong GetCurrentLabCoin
@@ -353,7 +352,7 @@ public class SceneGame : MonoBehaviour
             if (StageQuestItem[i].HasItem == true)
                 continue;
 
-            if (StageQuestItem[i].ItemType == 1)
+            if (StageQuestItem[i].ItemType == (int)STAGE_GROUP_TYPE.ITEM_USE)
             {
                 ResetCategory();
                 RecipeData pData = RecipeTable.GetDataID(StageQuestItem[i].ItemID);
@@ -367,7 +366,7 @@ public class SceneGame : MonoBehaviour
             if (StageQuestItem[i].HasItem == true)
                 continue;
 
-            if (StageQuestItem[i].ItemType == 2)
+            if (StageQuestItem[i].ItemType == (int)STAGE_GROUP_TYPE.ITEM_EQUIP)
             {
                 ResetCategory();
                 RecipeData pData = RecipeTable.GetDataID(StageQuestItem[i].ItemID);
@@ -491,7 +490,7 @@ public class SceneGame : MonoBehaviour
         {
             for (int i = 0; i < StageQuestItem.Count; i++)
             {
-                if (StageQuestItem[i].ItemType == 2)
+                if (StageQuestItem[i].ItemType == (int)STAGE_GROUP_TYPE.ITEM_EQUIP)
                 {
                     DestroyObject(StageQuestItem[i].ScreenItem);
                 }
@@ -885,7 +884,7 @@ public class SceneGame : MonoBehaviour
             pItemInfo.strPrefabName = StageItemData[i].PrefabName;
             StageQuestItem.Add(pItemInfo);
 
-            if (pItemInfo.ItemType == 2) // 무대위치 
+            if (pItemInfo.ItemType == (int)STAGE_GROUP_TYPE.ITEM_EQUIP) // 무대위치 
             {
                 GameObject pItemObj = Instantiate(Resources.Load(resourcesName+ pItemInfo.strPrefabName)) as GameObject;
 
@@ -932,7 +931,7 @@ public class SceneGame : MonoBehaviour
             pItemInfo = pStageInfo.stageQuestItem[i];
             StageQuestItem.Add(pItemInfo);
 
-            if (pItemInfo.ItemType == 2) // 무대위치 
+            if (pItemInfo.ItemType == (int)STAGE_GROUP_TYPE.ITEM_EQUIP) // 무대위치 
             {
                 _Debug.Log(resourcesName + pItemInfo.strPrefabName);
                 GameObject pItemObj = Instantiate(Resources.Load(resourcesName + pItemInfo.strPrefabName)) as GameObject;
@@ -954,7 +953,7 @@ public class SceneGame : MonoBehaviour
 
             if (pItemInfo.HasItem == true)
             {
-                if (pItemInfo.ItemType == 1 || pItemInfo.ItemType == 2)
+                if (pItemInfo.ItemType == (int)STAGE_GROUP_TYPE.ITEM_USE || pItemInfo.ItemType == (int)STAGE_GROUP_TYPE.ITEM_EQUIP)
                 {
                     ListStageItemID.Add(pItemInfo.ItemID);
                 }
@@ -1124,7 +1123,7 @@ public class SceneGame : MonoBehaviour
     {
         for (int i = 0; i < StageQuestItem.Count; i++)
         {
-            if (StageQuestItem[i].ItemType == 2)
+            if (StageQuestItem[i].ItemType == (int)STAGE_GROUP_TYPE.ITEM_EQUIP)
             {
                 if (StageQuestItem[i].HasItem == false)
                 {
@@ -1157,7 +1156,7 @@ public class SceneGame : MonoBehaviour
         {
             if (StageQuestItem[i].ItemID == iID)
             {
-                if (StageQuestItem[i].ItemType == 2)
+                if (StageQuestItem[i].ItemType == (int)STAGE_GROUP_TYPE.ITEM_EQUIP)
                 {
                     return StageQuestItem[i];
                 }
@@ -1350,14 +1349,14 @@ public class SceneGame : MonoBehaviour
     }
 
     /// <summary>
-    /// bNew is taken in SetCombineItem, before the lab adds the result to the saved item list.
+    /// bNewCombineItem is taken in SetCombineItem, before the lab adds the result to the saved
+    /// item list.
     /// </summary>
     IEnumerator DelayUnActive(float fDelay)
     {
         DestroyObject(CombineEffect);
         yield return new WaitForSeconds(0.1f);
-        bool bNew = bNewCombineItem;
-        NewMessage.SetData(CombineResultItemRecipeData, bNew);
+        NewMessage.SetData(CombineResultItemRecipeData, bNewCombineItem);
         NewMessage.ShowMessage();
         // A result that matches a stage screen item is only hidden here, because
         // CreateCombineResultItemEffect later flies it to that item's position; any other result
@@ -1405,7 +1404,7 @@ public class SceneGame : MonoBehaviour
                 pItemInfo.ItemID = CombineResultItemRecipeData.ID;
                 pItemInfo.NameID = CombineResultItemRecipeData.NameID;
                 pItemInfo.CategoryID = CombineResultItemRecipeData.Category;
-                pItemInfo.ItemType = 2;
+                pItemInfo.ItemType = (int)STAGE_GROUP_TYPE.ITEM_EQUIP;
                 pItemInfo.HasItem = true;
                 StageQuestItem.Add(pItemInfo);
             }
@@ -1593,8 +1592,7 @@ public class SceneGame : MonoBehaviour
         MyGameManager.GetIM().TouchDisable();
         BalloonTalk.ShowTouchHand(false);
         BalloonTalk.gameObject.SetActive(true);
-        string text = StringTable.GetDataID(101);
-        BalloonTalk.SetText(text);
+        BalloonTalk.SetText(StringTable.GetDataID(101));
         BalloonTalk.StartTextAnimation(true);
     }
 
@@ -1629,8 +1627,7 @@ public class SceneGame : MonoBehaviour
         {
             if (StageQuestItem[i].ItemType == 0)
             {
-                int iTemp = i/5;
-                fLine = iTemp * 140;
+                fLine = (i / 5) * 140;
 
                 Vector3 vScreenLocation = new Vector3(0, 180 - fLine, 0);
                 if (bSlift == true)
