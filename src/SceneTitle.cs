@@ -52,7 +52,7 @@ public class SceneTitle : MonoBehaviour {
 		{
 			if (TitleAni.isPlaying == false)
 			{
-				MyGameManager.GetGC().SelectScene(GameControll.SCENENUM.MAINMENU, false);
+				MyGameManager.GetGC().SelectScene(GameController.SCENENUM.MAINMENU, false);
 			}
 		}
 
