@@ -72,7 +72,7 @@ public class EffectItem : MonoBehaviour {
     {
         if (MyGameManager.GetGI().GetSound() == 1)
         {
-            OTSound pSound = new OTSound("Unlock_Attach");
+            new OTSound("Unlock_Attach");
         }
         Effect.SetActive(false);
     }
