@@ -87,8 +87,7 @@ public class NewInnovatorMessage : MonoBehaviour {
         StartEffect_Start();
         // Puts the tween at its start position before replaying it, so a reopened popup doesn't
         // start where it last ended.
-        Vector3 vPos = EffectTween.from;
-        EffectTween.transform.localPosition = vPos;
+        EffectTween.transform.localPosition = EffectTween.from;
         EffectTween.ResetToBeginning();
         EffectTween.PlayForward();
 
