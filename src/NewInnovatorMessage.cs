@@ -122,11 +122,11 @@ public class NewInnovatorMessage : MonoBehaviour {
         this.transform.localScale = Vector3.one;
         this.gameObject.SetActive(false);
 
-        SceneGame pTemp = pParentScene.GetComponent<SceneGame>();
+        SceneGame pSceneGame = pParentScene.GetComponent<SceneGame>();
 
-        if (pTemp != null)
+        if (pSceneGame != null)
         {
-            pTemp.DoneNewMessage();
+            pSceneGame.DoneNewMessage();
         }
     }
 
