@@ -216,7 +216,7 @@ public class StoryResultMessage : MonoBehaviour {
 		if(ReGame.activeSelf)
 		{			
             // On a replay only coins are multiplied by the watch-video value.
-            ReGetCoin.text = CommonClass.MyPriceToString((ulong)(SI.GetCoin * (ulong)iValue));
+            ReGetCoin.text = CommonClass.MyPriceToString(SI.GetCoin * (ulong)iValue);
         }
 		else
 		{            
