@@ -82,14 +82,14 @@ public class StoryResultMessage : MonoBehaviour {
 			if(iSlot >= listMakeItem.Count)
 				break;
 
-			bool bEmpty = !MyGameManager.GetGI().AlreadyHasItem(ListStageItemID[i]);
+			bool bNew = !MyGameManager.GetGI().AlreadyHasItem(ListStageItemID[i]);
 			ClearItem ci = listMakeItem[iSlot].GetComponent<ClearItem>();
-			if(bEmpty)
+			if(bNew)
 			{				
 				RecipeData RI = RecipeTable.GetDataID(ListStageItemID[i]);				
 				if(ci != null)
 				{
-					ci.SetData(RI, bEmpty);
+					ci.SetData(RI, bNew);
 				}
 				iSlot++;
                 Already = false;
