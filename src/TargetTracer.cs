@@ -137,7 +137,7 @@ public class TargetTracer : MonoBehaviour
 
 		if (explosionEffect)
 		{
-			GameObject pEffect = (GameObject)GameObject.Instantiate(explosionEffect);
+			GameObject pEffect = GameObject.Instantiate(explosionEffect);
 			if (pEffect != null && pTargetTrs != null)
 			{
 				pEffect.transform.parent = EffectParent;
