@@ -49,7 +49,7 @@ public class TargetTracer : MonoBehaviour
 		spawnTime = Time.time;
 		if (bPlayNow)
 		{
-			StartCoroutine(DecreaseAlpha(StartDelay));
+			StartCoroutine(StartTrackingAfter(StartDelay));
 		   Invoke("EffectDone", lifeTime);
 		}
 
@@ -91,7 +91,7 @@ public class TargetTracer : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-		// Steering runs only after DecreaseAlpha sets bTracking once StartDelay has passed.
+		// Steering runs only after StartTrackingAfter sets bTracking once StartDelay has passed.
 		if (bTracking == false) { return; }
 
         if (pTargetTrs != null)
@@ -157,7 +157,7 @@ public class TargetTracer : MonoBehaviour
 		Destroy(this.gameObject);
     }
 
-	IEnumerator DecreaseAlpha(float fDelay)
+	IEnumerator StartTrackingAfter(float fDelay)
 	{
 		yield return new WaitForSeconds(fDelay);
 		bTracking = true;
