@@ -174,24 +174,24 @@ public class MyInputManager : MonoBehaviour
 	{
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 		Vector2 vWorldPos = new Vector2(ray.origin.x, ray.origin.y);
-		Collider2D[] bHit = Physics2D.OverlapPointAll(vWorldPos);
+		Collider2D[] pHits = Physics2D.OverlapPointAll(vWorldPos);
 		
 		if(pPickingObject == null)
 		{
-			for(int i=0;i<bHit.Length;i++)
+			for(int i=0;i<pHits.Length;i++)
 			{
-				if(bHit[i].tag == "Pannel")
+				if(pHits[i].tag == "Pannel")
 					continue;
-				if(bHit[i].tag == "CategoryItem")
+				if(pHits[i].tag == "CategoryItem")
 					continue;
-				if(bHit[i].tag == "Item")
+				if(pHits[i].tag == "Item")
 				{
-					GameItem GI = bHit[i].GetComponent<GameItem>();
+					GameItem GI = pHits[i].GetComponent<GameItem>();
 					if(GI == null || GI.IsPickable() == false)
 						continue;
 					
 					ProcItemButton(GI);
-					pPickingObject = bHit[i].transform;
+					pPickingObject = pHits[i].transform;
 					if(MyGameManager.GetGI().GetSound() == 1)
 						new OTSound("Unlock_Attach");
 					break;
@@ -201,16 +201,16 @@ public class MyInputManager : MonoBehaviour
 		}
 		else if(pPickingObject.tag == "Item")
 		{
-			for(int i=0;i<bHit.Length;i++)
+			for(int i=0;i<pHits.Length;i++)
 			{
-				if(bHit[i].tag == "Pannel")
+				if(pHits[i].tag == "Pannel")
 					continue;
-				if(bHit[i].tag == "CategoryItem")
+				if(pHits[i].tag == "CategoryItem")
 					continue;
-				if(bHit[i].tag == "Item")
+				if(pHits[i].tag == "Item")
 				{
 					GameItem GI = pPickingObject.GetComponent<GameItem>();
-					GameItem GI2 = bHit[i].GetComponent<GameItem>();
+					GameItem GI2 = pHits[i].GetComponent<GameItem>();
 					if(GI != null)
 					{
 						if(GI.IsPickable() == false)
@@ -221,7 +221,7 @@ public class MyInputManager : MonoBehaviour
 						if(GI2.IsPickable() == false)
 							continue;
 					}
-					if(bHit[i].transform == pPickingObject)
+					if(pHits[i].transform == pPickingObject)
 					{
 						ProcItemButton(GI);
 						pPickingObject = null;
@@ -233,7 +233,7 @@ public class MyInputManager : MonoBehaviour
 					if(GI.bLeftItem == GI2.bLeftItem)
 					{
 						ProcItemButton(GI2);
-						pPickingObject = bHit[i].transform;
+						pPickingObject = pHits[i].transform;
 						break;
 					}
 					else
@@ -260,37 +260,37 @@ public class MyInputManager : MonoBehaviour
 	{
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 		Vector2 vWorldPos = new Vector2(ray.origin.x, ray.origin.y);
-		Collider2D bHit = Physics2D.OverlapPoint(vWorldPos);
+		Collider2D pHit = Physics2D.OverlapPoint(vWorldPos);
 		vTouchPoint = ray.origin;
 		
         
-		if(bHit != null)
+		if(pHit != null)
 		{
-			if(bHit.tag == "CategoryItem")
+			if(pHit.tag == "CategoryItem")
 				return;
 			
-            if(bHit.tag == "Untagged")
+            if(pHit.tag == "Untagged")
                 return;
             
-			if(bHit.tag == "Pannel")
+			if(pHit.tag == "Pannel")
 			{
-				ScrollItem SI = bHit.transform.GetComponent<ScrollItem>();
+				ScrollItem SI = pHit.transform.GetComponent<ScrollItem>();
 				if(SI != null)
 				{
 					if(SI.IsMoving())
 						return;
 				}
 				
-				ScrollCategory SC = bHit.transform.GetComponent<ScrollCategory>();
+				ScrollCategory SC = pHit.transform.GetComponent<ScrollCategory>();
 				if(SC != null)
 				{
 					if(SC.IsMoving())
 						return;
 				}
 			}
-			else if(bHit.tag == "Item")
+			else if(pHit.tag == "Item")
 			{
-				GameItem GI = bHit.transform.GetComponent<GameItem>();
+				GameItem GI = pHit.transform.GetComponent<GameItem>();
 				
 				if(GI != null)
 				{
@@ -302,12 +302,12 @@ public class MyInputManager : MonoBehaviour
 				
 				// The dragged item's own circle collider is turned off so the drop test in
 				// CheckMouseUp hits the item underneath instead of the one being carried.
-				CircleCollider2D bC = bHit.transform.GetComponent<CircleCollider2D>();
-				if(bC!=null)
-					bC.enabled=false;
+				CircleCollider2D pCollider = pHit.transform.GetComponent<CircleCollider2D>();
+				if(pCollider!=null)
+					pCollider.enabled=false;
 			}
 
-			pDragObject = bHit.transform;
+			pDragObject = pHit.transform;
 		}
 	}
 	
@@ -319,26 +319,26 @@ public class MyInputManager : MonoBehaviour
 			{
 				Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 				Vector2 vWorldPos = new Vector2 (ray.origin.x, ray.origin.y);
-				Collider2D [] bHit = Physics2D.OverlapPointAll (vWorldPos);
+				Collider2D [] pHits = Physics2D.OverlapPointAll (vWorldPos);
 				bool bCombineOK = false;
-				for (int i=0; i < bHit.Length; i++)
+				for (int i=0; i < pHits.Length; i++)
 				{
-					GameItem tempItem = bHit[i].GetComponent<GameItem>();
+					GameItem tempItem = pHits[i].GetComponent<GameItem>();
 					if(tempItem!=null)
 					{
 						_Debug.Log("Hits Object : " + tempItem.IconName.text);
 					}
 					else
 					{
-						_Debug.Log("Hits Object : " + bHit[i].name);
+						_Debug.Log("Hits Object : " + pHits[i].name);
 					}
-					if (bHit [i] != null && bHit [i].tag == "Item") {
+					if (pHits [i] != null && pHits [i].tag == "Item") {
 						GameItem GI = pDragObject.GetComponent<GameItem> ();
-						GameItem GI2 = bHit [i].GetComponent<GameItem> ();
+						GameItem GI2 = pHits [i].GetComponent<GameItem> ();
 						
 						// Dropping onto itself means the collider was still enabled (no movement
 						// hit), so it is treated as a tap.
-						if(bHit[i].transform == pDragObject)
+						if(pHits[i].transform == pDragObject)
 						{
 							bCombineOK = ProcItemButton(GI);
 							break;
@@ -369,9 +369,9 @@ public class MyInputManager : MonoBehaviour
 					if(GI!=null)
 						GI.MoveEnd();
 				}
-				CircleCollider2D bC = pDragObject.transform.GetComponent<CircleCollider2D>();
-				if(bC!=null)
-					bC.enabled=true;
+				CircleCollider2D pCollider = pDragObject.transform.GetComponent<CircleCollider2D>();
+				if(pCollider!=null)
+					pCollider.enabled=true;
 			}
 			else
 			{
@@ -442,33 +442,33 @@ public class MyInputManager : MonoBehaviour
 		{
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			Vector2 vWorldPos = new Vector2(ray.origin.x, ray.origin.y);
-			Collider2D bHit = Physics2D.OverlapPoint(vWorldPos);
+			Collider2D pHit = Physics2D.OverlapPoint(vWorldPos);
 			vTouchPoint = ray.origin;
 			
-			if(bHit != null)
+			if(pHit != null)
 			{
-				if(bHit.tag == "CategoryItem")
+				if(pHit.tag == "CategoryItem")
 					return;
 				
-				if(bHit.tag == "Pannel")
+				if(pHit.tag == "Pannel")
 				{
-					ScrollItem SI = bHit.transform.GetComponent<ScrollItem>();
+					ScrollItem SI = pHit.transform.GetComponent<ScrollItem>();
 					if(SI != null)
 					{
 						if(SI.IsMoving())
 							return;
 					}
 
-					ScrollCategory SC = bHit.transform.GetComponent<ScrollCategory>();
+					ScrollCategory SC = pHit.transform.GetComponent<ScrollCategory>();
 					if(SC != null)
 					{
 						if(SC.IsMoving())
 							return;
 					}
 				}
-				else if(bHit.tag == "Item")
+				else if(pHit.tag == "Item")
 				{
-					GameItem GI = bHit.transform.GetComponent<GameItem>();
+					GameItem GI = pHit.transform.GetComponent<GameItem>();
 					
 					if(GI != null)
 					{
@@ -479,9 +479,9 @@ public class MyInputManager : MonoBehaviour
 					}
 				}
 				
-				vPickPoint = bHit.transform.position;
+				vPickPoint = pHit.transform.position;
 				vPickPoint.z = 0.0f;
-				pPickingObject = bHit.transform;
+				pPickingObject = pHit.transform;
 				bUIClick = true;
 			}
 		}
@@ -498,16 +498,16 @@ public class MyInputManager : MonoBehaviour
 				{
 					Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 					Vector2 vWorldPos = new Vector2 (ray.origin.x, ray.origin.y);
-					Collider2D [] bHit = Physics2D.OverlapPointAll (vWorldPos);
+					Collider2D [] pHits = Physics2D.OverlapPointAll (vWorldPos);
 					bool bCombineOK = false;
-					for (int i=0; i < bHit.Length; i++)
+					for (int i=0; i < pHits.Length; i++)
 					{
-						if (bHit [i] != null && bHit [i].tag == "Item") 
+						if (pHits [i] != null && pHits [i].tag == "Item") 
 						{
 							GameItem GI = pPickingObject.GetComponent<GameItem> ();
-							GameItem GI2 = bHit [i].GetComponent<GameItem> ();
+							GameItem GI2 = pHits [i].GetComponent<GameItem> ();
 
-							if(bHit[i].transform == pPickingObject)
+							if(pHits[i].transform == pPickingObject)
 							{
 								bCombineOK = ProcItemButton(GI);
 								break;
