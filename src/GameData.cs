@@ -95,7 +95,7 @@ public class GameData
 
 		for(int i = 0; i<10; i++)
 		{
-			if(StageUnLock[i].StageClearInfo == 10)
+			if(StageUnLock[i].StageClearInfo == (int)Constants.Stage.Clear)
 				iCount++;
 		}
 
@@ -116,7 +116,7 @@ public class GameData
 
 	public bool IsOpenLab()
 	{
-		return (StageUnLock[9].StageClearInfo == 10);
+		return (StageUnLock[9].StageClearInfo == (int)Constants.Stage.Clear);
 	}
 
 	public void DebugLog()
