@@ -593,7 +593,7 @@ public class MyGameInfo : Singleton<MyGameInfo> {
 	//tutorial after..
 	public void DoneTutorialOffice()
 	{
-		myGameData.OfficeTutorial = 1;
+		myGameData.OfficeTutorial = (int)Constants.Tutorial.Clear;
 	}
 
 	public void SetLanguage(int iLanguage)
