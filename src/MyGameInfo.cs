@@ -489,12 +489,12 @@ public class MyGameInfo : Singleton<MyGameInfo> {
 				//다음 지역
 
 				//Next Check..
-				int nextID2 = myGameData.CurrentAreaID + 1;
-				if (nextID2 < AreaTable.GetTableCount()) {
-					myGameData.NextAreaID = nextID2;
+				int nextAreaID = myGameData.CurrentAreaID + 1;
+				if (nextAreaID < AreaTable.GetTableCount()) {
+					myGameData.NextAreaID = nextAreaID;
 					myGameData.LastStageID = 0;
-					myGameData.StageUnLock [nextID2].StageClearInfo = (int)Constants.Stage.Lock;
-					myGameData.StageUnLock [nextID2].BinaryStartTime = DateTime.Now.ToBinary ();
+					myGameData.StageUnLock [nextAreaID].StageClearInfo = (int)Constants.Stage.Lock;
+					myGameData.StageUnLock [nextAreaID].BinaryStartTime = DateTime.Now.ToBinary ();
 				}
 
 				//			Next Main Area
