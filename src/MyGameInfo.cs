@@ -875,7 +875,7 @@ public class MyGameInfo : Singleton<MyGameInfo> {
 
 	public bool AccountFileLoad(string strAccountName)
 	{
-		bool bNewFilae = false;
+		bool bNewFile = false;
 
 			_NewFileName = "/Innovator_" + strAccountName + ".dat";
 			_Debug.Log ("File Path : " + _FileLocation + _NewFileName);
@@ -886,13 +886,13 @@ public class MyGameInfo : Singleton<MyGameInfo> {
 			{
 				bFirstSave = false;
 				
-				string strTest = LoadXmlFromEncryptFile(_FileLocation + _NewFileName, mCryptoProvider);
+				string strXml = LoadXmlFromEncryptFile(_FileLocation + _NewFileName, mCryptoProvider);
 
-				strData = strTest;
+				strData = strXml;
 				
 				myGameData = (GameData)DeserializeObject(strData);
 
-			_Debug.Log ("File load success... file Length ( " + strTest.Length.ToString () + " )");
+			_Debug.Log ("File load success... file Length ( " + strXml.Length.ToString () + " )");
 				
 				CheckCurLabPoint();
 			}
@@ -900,7 +900,7 @@ public class MyGameInfo : Singleton<MyGameInfo> {
 			{
 				//Service Login Completion
 				_Debug.Log("New File Save on First ...  : Account - " + strAccountName);
-				bNewFilae = true;
+				bNewFile = true;
 				bFirstSave = true;
 				ResetGameInfo();
 				myGameData.strAccountName = "guest";
@@ -908,7 +908,7 @@ public class MyGameInfo : Singleton<MyGameInfo> {
 				_NewFileName = "/Innovator_guest.dat";
 			}
 
-		return bNewFilae;
+		return bNewFile;
 	}
 
 	public bool OldFileLoad()
@@ -922,13 +922,13 @@ public class MyGameInfo : Singleton<MyGameInfo> {
 		{
 			bFirstSave = false;
 			
-			string strTest = LoadXmlFromEncryptFile(_FileLocation + _FileName, mCryptoProvider);
+			string strXml = LoadXmlFromEncryptFile(_FileLocation + _FileName, mCryptoProvider);
 			
-			strData = strTest;
+			strData = strXml;
 			
 			myGameData = (GameData)DeserializeObject(strData);
 			
-			_Debug.Log ("File load success... file Length ( " + strTest.Length.ToString () + " )");
+			_Debug.Log ("File load success... file Length ( " + strXml.Length.ToString () + " )");
 			
 			CheckCurLabPoint();
 		}
