@@ -1086,14 +1086,12 @@ public class MyGameInfo : Singleton<MyGameInfo> {
 	{
 		
 		UTF8Encoding encoding = new UTF8Encoding();
-		string constructedString = encoding.GetString(characters);
-		return (constructedString);
+		return encoding.GetString(characters);
 	}
 	
 	private byte[] StringToUTF8ByteArray(string pXmlString)
 	{
 		UTF8Encoding encoding = new UTF8Encoding();
-		byte[] byteArray = encoding.GetBytes(pXmlString);
-		return byteArray;
+		return encoding.GetBytes(pXmlString);
 	}
 }
