@@ -722,9 +722,9 @@ public class StringTableJ : JsonTable
         {
             JsonTemp = m_jsonData["String"][i];
             int iStringID = GetDataValue("StringID");
-            string strKor = GetDataStr("String");
+            string strValue = GetDataStr("String");
 
-            dicDataString.Add(iStringID, strKor);
+            dicDataString.Add(iStringID, strValue);
         }
 
         return true;
