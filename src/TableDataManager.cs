@@ -570,8 +570,6 @@ public class StageTable : CSVParser
     /// </summary>
     static public StageData GetStageData(int iAreaID, int iStageID)
     {
-        StageData temp = null;
-
         int iCount = 0;
 
         foreach (var item in dicData)
@@ -587,7 +585,7 @@ public class StageTable : CSVParser
             }
         }
 
-        return temp;
+        return null;
     }
 
     /// <summary>
