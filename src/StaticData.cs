@@ -143,15 +143,15 @@ public class StaticData : Singleton<StaticData>
         Option_Off = sprites[System.Array.IndexOf(spriteNames, "resource_common_botton_off")];
 
 
-        string temp = string.Empty;
+        string strPath = string.Empty;
         // Files are numbered from 001, so list index i maps to Cat_(i+1); a missing file adds null
         // and keeps the indices aligned.
         for (int i = 0; i < 20; ++i)
         {
-            temp = "UI/CategoryIcon/Cat_" + (i + 1).ToString("000");
-            CategoryIconList.Add(Resources.Load<Sprite>(temp));
-            temp = "UI/CategoryIcon/Cat_open_" + (i + 1).ToString("000");
-            CategoryOpenIconList.Add(Resources.Load<Sprite>(temp));
+            strPath = "UI/CategoryIcon/Cat_" + (i + 1).ToString("000");
+            CategoryIconList.Add(Resources.Load<Sprite>(strPath));
+            strPath = "UI/CategoryIcon/Cat_open_" + (i + 1).ToString("000");
+            CategoryOpenIconList.Add(Resources.Load<Sprite>(strPath));
         }
 
         // Frame order here is the playback order of the helper's talking loop.
