@@ -489,12 +489,12 @@ public class MyGameInfo : Singleton<MyGameInfo> {
 				//다음 지역
 
 				//Next Check..
-				int nextID2 = myGameData.CurrentAreaID + 1;
-				if (nextID2 < AreaTable.GetTableCount()) {
-					myGameData.NextAreaID = nextID2;
+				int nextAreaID = myGameData.CurrentAreaID + 1;
+				if (nextAreaID < AreaTable.GetTableCount()) {
+					myGameData.NextAreaID = nextAreaID;
 					myGameData.LastStageID = 0;
-					myGameData.StageUnLock [nextID2].StageClearInfo = (int)Constants.Stage.Lock;
-					myGameData.StageUnLock [nextID2].BinaryStartTime = DateTime.Now.ToBinary ();
+					myGameData.StageUnLock [nextAreaID].StageClearInfo = (int)Constants.Stage.Lock;
+					myGameData.StageUnLock [nextAreaID].BinaryStartTime = DateTime.Now.ToBinary ();
 				}
 
 				//			Next Main Area
@@ -593,7 +593,7 @@ public class MyGameInfo : Singleton<MyGameInfo> {
 	//tutorial after..
 	public void DoneTutorialOffice()
 	{
-		myGameData.OfficeTutorial = 1;
+		myGameData.OfficeTutorial = (int)Constants.Tutorial.Clear;
 	}
 
 	public void SetLanguage(int iLanguage)
@@ -875,7 +875,7 @@ public class MyGameInfo : Singleton<MyGameInfo> {
 
 	public bool AccountFileLoad(string strAccountName)
 	{
-		bool bNewFilae = false;
+		bool bNewFile = false;
 
 			_NewFileName = "/Innovator_" + strAccountName + ".dat";
 			_Debug.Log ("File Path : " + _FileLocation + _NewFileName);
@@ -886,13 +886,13 @@ public class MyGameInfo : Singleton<MyGameInfo> {
 			{
 				bFirstSave = false;
 				
-				string strTest = LoadXmlFromEncryptFile(_FileLocation + _NewFileName, mCryptoProvider);
+				string strXml = LoadXmlFromEncryptFile(_FileLocation + _NewFileName, mCryptoProvider);
 
-				strData = strTest;
+				strData = strXml;
 				
 				myGameData = (GameData)DeserializeObject(strData);
 
-			_Debug.Log ("File load success... file Length ( " + strTest.Length.ToString () + " )");
+			_Debug.Log ("File load success... file Length ( " + strXml.Length.ToString () + " )");
 				
 				CheckCurLabPoint();
 			}
@@ -900,7 +900,7 @@ public class MyGameInfo : Singleton<MyGameInfo> {
 			{
 				//Service Login Completion
 				_Debug.Log("New File Save on First ...  : Account - " + strAccountName);
-				bNewFilae = true;
+				bNewFile = true;
 				bFirstSave = true;
 				ResetGameInfo();
 				myGameData.strAccountName = "guest";
@@ -908,7 +908,7 @@ public class MyGameInfo : Singleton<MyGameInfo> {
 				_NewFileName = "/Innovator_guest.dat";
 			}
 
-		return bNewFilae;
+		return bNewFile;
 	}
 
 	public bool OldFileLoad()
@@ -922,13 +922,13 @@ public class MyGameInfo : Singleton<MyGameInfo> {
 		{
 			bFirstSave = false;
 			
-			string strTest = LoadXmlFromEncryptFile(_FileLocation + _FileName, mCryptoProvider);
+			string strXml = LoadXmlFromEncryptFile(_FileLocation + _FileName, mCryptoProvider);
 			
-			strData = strTest;
+			strData = strXml;
 			
 			myGameData = (GameData)DeserializeObject(strData);
 			
-			_Debug.Log ("File load success... file Length ( " + strTest.Length.ToString () + " )");
+			_Debug.Log ("File load success... file Length ( " + strXml.Length.ToString () + " )");
 			
 			CheckCurLabPoint();
 		}
@@ -1086,14 +1086,12 @@ public class MyGameInfo : Singleton<MyGameInfo> {
 	{
 		
 		UTF8Encoding encoding = new UTF8Encoding();
-		string constructedString = encoding.GetString(characters);
-		return (constructedString);
+		return encoding.GetString(characters);
 	}
 	
 	private byte[] StringToUTF8ByteArray(string pXmlString)
 	{
 		UTF8Encoding encoding = new UTF8Encoding();
-		byte[] byteArray = encoding.GetBytes(pXmlString);
-		return byteArray;
+		return encoding.GetBytes(pXmlString);
 	}
 }

@@ -570,8 +570,6 @@ public class StageTable : CSVParser
     /// </summary>
     static public StageData GetStageData(int iAreaID, int iStageID)
     {
-        StageData temp = null;
-
         int iCount = 0;
 
         foreach (var item in dicData)
@@ -587,7 +585,7 @@ public class StageTable : CSVParser
             }
         }
 
-        return temp;
+        return null;
     }
 
     /// <summary>
@@ -722,9 +720,9 @@ public class StringTableJ : JsonTable
         {
             JsonTemp = m_jsonData["String"][i];
             int iStringID = GetDataValue("StringID");
-            string strKor = GetDataStr("String");
+            string strValue = GetDataStr("String");
 
-            dicDataString.Add(iStringID, strKor);
+            dicDataString.Add(iStringID, strValue);
         }
 
         return true;
