@@ -37,7 +37,7 @@ public class MessagePopup : MonoBehaviour
         if (!this.gameObject.activeSelf)
             return false;
 
-        if (iMsgType == 1002)
+        if (iMsgType == Message.MSGBOX_ID.GAMEQUIT)
             return true;
 
         return false;
@@ -188,7 +188,7 @@ public class MessagePopup : MonoBehaviour
                 MyGameManager.GetIM().TouchEnable();
                 break;
 
-            case 1002: // 무조건 끝남 { 종료->예 }
+            case Message.MSGBOX_ID.GAMEQUIT: // 무조건 끝남 { 종료->예 }
                 MyGameManager.Exit();
                 // Exit runs before the scene load, so it finishes while the current scene is still
                 // loaded.
@@ -223,7 +223,7 @@ public class MessagePopup : MonoBehaviour
         this.gameObject.SetActive(false);
 
         // For the exit prompt touch stays disabled after cancelling.
-        if (iMsgType != 1002)
+        if (iMsgType != Message.MSGBOX_ID.GAMEQUIT)
             MyGameManager.GetIM().TouchEnable();
     }
     public void Ok()
@@ -269,7 +269,7 @@ public class MessagePopup : MonoBehaviour
         {
             // Escape cancels only the exit prompt; every other type takes the Ok path, even ones
             // that show Apply/Cancel.
-            if (iMsgType == 1002) //읽어야하는 경우에는 꺼짐
+            if (iMsgType == Message.MSGBOX_ID.GAMEQUIT) //읽어야하는 경우에는 꺼짐
                 Cancel();
             else
                 Ok();
