@@ -48,11 +48,11 @@ public class UIAreaInfo : MonoBehaviour {
 			// Each marker shows its own area's clear state.
 			if (MyGameManager.GetGI().GetGameData.StageUnLock[i].StageClearInfo >= (int)Constants.Stage.Clear)
 			{
-				pArea = (GameObject)GameObject.Instantiate(spClear);
+				pArea = GameObject.Instantiate(spClear);
 			}
 			else
 			{
-				pArea = (GameObject)GameObject.Instantiate(spNotClear);
+				pArea = GameObject.Instantiate(spNotClear);
 			}
 			pArea.transform.SetParent(AreaParent.transform, false);
 			
