@@ -72,10 +72,10 @@ public class OfficeMessagePopup : MonoBehaviour
         lGainTime = 0;
         lRemainTime = 0;
         lStartGainTime = cLabInfo.BinaryStartTime;
-        RecipeData right = RecipeTable.GetDataID(iItemID);
-        if (right != null)
+        RecipeData pData = RecipeTable.GetDataID(iItemID);
+        if (pData != null)
         {
-            lGainTime = (long)right.Time;
+            lGainTime = (long)pData.Time;
         }
 
         // The start time is stored as DateTime binary. Remaining seconds are the recipe time minus
@@ -93,8 +93,8 @@ public class OfficeMessagePopup : MonoBehaviour
             GainProgress.fillAmount = ((float)lRemainTime) / lGainTime;
         }
         ItemGainTime.text = CommonClass.ToTimeString(lRemainTime);
-        ImageIcon.sprite = Resources.Load<Sprite>("UI/ItemIcon/" + right.Prefab);
-        ImageIconGrade.sprite = MyGameManager.GetSD().GetSquareItemGradeSprite(right.Grade);
+        ImageIcon.sprite = Resources.Load<Sprite>("UI/ItemIcon/" + pData.Prefab);
+        ImageIconGrade.sprite = MyGameManager.GetSD().GetSquareItemGradeSprite(pData.Grade);
 
         int GainPrice = 100;
         textUnEquip.text = StringTable.GetDataID(61);
