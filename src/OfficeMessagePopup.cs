@@ -90,7 +90,7 @@ public class OfficeMessagePopup : MonoBehaviour
 
         if (GainProgress != null)
         {
-            GainProgress.fillAmount = ((float)lRemainTime) / lGainTime;
+            GainProgress.fillAmount = lRemainTime / lGainTime;
         }
         ItemGainTime.text = CommonClass.ToTimeString(lRemainTime);
         ImageIcon.sprite = Resources.Load<Sprite>("UI/ItemIcon/" + pData.Prefab);
