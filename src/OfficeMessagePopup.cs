@@ -22,7 +22,7 @@ public class OfficeMessagePopup : MonoBehaviour
     float fTime = 0;
     long lGainTime = 0;
     long lStartGainTime = 0;
-    float lRemainTime = 0;
+    float fRemainTime = 0;
     LabItem pCurItem;
 
     void Update()
@@ -37,19 +37,19 @@ public class OfficeMessagePopup : MonoBehaviour
             return;
         // Counts down every frame, but the text and price refresh only once a second. fTime starts
         // at 0, so the first frame after Init refreshes at once.
-        lRemainTime -= Time.deltaTime;
+        fRemainTime -= Time.deltaTime;
         fTime -= Time.deltaTime;
         if (fTime <= 0)
         {
             fTime = 1.0f;
-            ItemGainTime.text = CommonClass.ToTimeString(lRemainTime);
+            ItemGainTime.text = CommonClass.ToTimeString(fRemainTime);
 
             textGetCoinPrice.text = CheckRemainTime().ToString();
 
             // At zero the countdown stops, so the finish-now price stays at the lowest tier of 10.
-            if (lRemainTime <= 0)
+            if (fRemainTime <= 0)
             {
-                lRemainTime = 0;
+                fRemainTime = 0;
                 bCheckGain = false;
             }
         }
@@ -70,7 +70,7 @@ public class OfficeMessagePopup : MonoBehaviour
 
         SaveLaboratoryInfo cLabInfo = MyGameManager.GetGI().GetLabItemData(iSlotID);
         lGainTime = 0;
-        lRemainTime = 0;
+        fRemainTime = 0;
         lStartGainTime = cLabInfo.BinaryStartTime;
         RecipeData pData = RecipeTable.GetDataID(iItemID);
         if (pData != null)
@@ -81,18 +81,18 @@ public class OfficeMessagePopup : MonoBehaviour
         // The start time is stored as DateTime binary. Remaining seconds are the recipe time minus
         // the time elapsed since then, floored at 0.
         TimeSpan rTime = DateTime.Now - DateTime.FromBinary(lStartGainTime);
-        lRemainTime = lGainTime - (long)rTime.TotalSeconds;
+        fRemainTime = lGainTime - (long)rTime.TotalSeconds;
 
-        if (lRemainTime <= 0)
+        if (fRemainTime <= 0)
         {
-            lRemainTime = 0;
+            fRemainTime = 0;
         }
 
         if (GainProgress != null)
         {
-            GainProgress.fillAmount = lRemainTime / lGainTime;
+            GainProgress.fillAmount = fRemainTime / lGainTime;
         }
-        ItemGainTime.text = CommonClass.ToTimeString(lRemainTime);
+        ItemGainTime.text = CommonClass.ToTimeString(fRemainTime);
         ImageIcon.sprite = Resources.Load<Sprite>("UI/ItemIcon/" + pData.Prefab);
         ImageIconGrade.sprite = MyGameManager.GetSD().GetSquareItemGradeSprite(pData.Grade);
 
@@ -115,39 +115,39 @@ public class OfficeMessagePopup : MonoBehaviour
     {
         int iGem = 1;
 
-        if (lRemainTime < 3600)
+        if (fRemainTime < 3600)
         {
             iGem = 10;
         }
-        else if (lRemainTime < 3600 * 2)
+        else if (fRemainTime < 3600 * 2)
         {
             iGem = 30;
         }
-        else if (lRemainTime < 3600 * 3)
+        else if (fRemainTime < 3600 * 3)
         {
             iGem = 50;
         }
-        else if (lRemainTime < 3600 * 4)
+        else if (fRemainTime < 3600 * 4)
         {
             iGem = 70;
         }
-        else if (lRemainTime < 3600 * 5)
+        else if (fRemainTime < 3600 * 5)
         {
             iGem = 90;
         }
-        else if (lRemainTime < 3600 * 6)
+        else if (fRemainTime < 3600 * 6)
         {
             iGem = 110;
         }
-        else if (lRemainTime < 3600 * 7)
+        else if (fRemainTime < 3600 * 7)
         {
             iGem = 130;
         }
-        else if (lRemainTime < 3600 * 8)
+        else if (fRemainTime < 3600 * 8)
         {
             iGem = 150;
         }
-        else if (lRemainTime < 3600 * 9)
+        else if (fRemainTime < 3600 * 9)
         {
             iGem = 170;
         }
