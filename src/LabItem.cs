@@ -48,7 +48,7 @@ public class LabItem : MonoBehaviour {
 	
 	long lGainTime = 0;
 	long lStartGainTime = 0;
-	float lRemainTime = 0;
+	float fRemainTime = 0;
 
 	public int GetIndex()
 	{
@@ -82,12 +82,12 @@ public class LabItem : MonoBehaviour {
 		if (!bCheckGain)
 			return;
 
-		lRemainTime -= Time.deltaTime;
+		fRemainTime -= Time.deltaTime;
 
         if (GainProgress != null)
         {
             // Bar fills from 1 down to 0; with lGainTime at 0 the division gives NaN or infinity.
-            GainProgress.fillAmount = lRemainTime / lGainTime;
+            GainProgress.fillAmount = fRemainTime / lGainTime;
         }
 		
 		fTime -= Time.deltaTime;
@@ -98,11 +98,11 @@ public class LabItem : MonoBehaviour {
 		{
 			fTime = 1f;
 
-			TimeText.text = CommonClass.ToTimeString(lRemainTime);
+			TimeText.text = CommonClass.ToTimeString(fRemainTime);
 			
-			if (lRemainTime <= 0)
+			if (fRemainTime <= 0)
 			{
-				lRemainTime = 0;
+				fRemainTime = 0;
 				OnGain(true);
             }
 		}        
@@ -245,7 +245,7 @@ public class LabItem : MonoBehaviour {
         }
 
         lGainTime = 0;
-		lRemainTime = 0;
+		fRemainTime = 0;
 		iLapPoint = 0;
 		iGainPrice = 0;
 	
@@ -268,20 +268,20 @@ public class LabItem : MonoBehaviour {
 
 		// Elapsed time is measured on the device clock; for example a 300 second job started 120
 		// seconds ago leaves 180.
-		lRemainTime = lGainTime - (long)time.TotalSeconds;
+		fRemainTime = lGainTime - (long)time.TotalSeconds;
 
-		if (lRemainTime <= 0)
+		if (fRemainTime <= 0)
 		{
-			lRemainTime = 0;
+			fRemainTime = 0;
 		}
 
         if (GainProgress != null)
         {
-            GainProgress.fillAmount = lRemainTime / lGainTime;
+            GainProgress.fillAmount = fRemainTime / lGainTime;
         }
 
         GainPrice.text = CommonClass.MyPriceToString(iGainPrice);		
-		TimeText.text = CommonClass.ToTimeString(lRemainTime);
+		TimeText.text = CommonClass.ToTimeString(fRemainTime);
 		Lap_Point.text = iLapPoint.ToString("##,#");
 
 		// pFindData is used here outside the null check above, so this line assumes the recipe
@@ -290,7 +290,7 @@ public class LabItem : MonoBehaviour {
 		IconGrade.sprite = MyGameManager.GetSD().GetSquareItemGradeSprite(pFindData.Grade);
 
 		// A job that finished while the game was closed goes straight to the collect state.
-		if (lRemainTime <= 0)
+		if (fRemainTime <= 0)
 		{
 			OnGain(true);
 		}
@@ -339,7 +339,7 @@ public class LabItem : MonoBehaviour {
         SoundManager.Instance.Play_Effect_Sound("ButtonClick");
 
 		lStartGainTime = System.DateTime.Now.ToBinary();
-		lRemainTime = lGainTime;
+		fRemainTime = lGainTime;
 
 		TimeText.text = CommonClass.ToTimeString(lGainTime);
 
