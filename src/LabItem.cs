@@ -261,10 +261,10 @@ public class LabItem : MonoBehaviour {
 			iLapPoint = pFindData.Lab_Point;
 		}
 
-		System.DateTime dt1 = System.DateTime.Now;
-		System.DateTime dt2 = System.DateTime.FromBinary(lStartGainTime);
+		System.DateTime dtNow = System.DateTime.Now;
+		System.DateTime dtStart = System.DateTime.FromBinary(lStartGainTime);
 
-		System.TimeSpan time = dt1-dt2;
+		System.TimeSpan time = dtNow-dtStart;
 
 		// Elapsed time is measured on the device clock; for example a 300 second job started 120
 		// seconds ago leaves 180.
