@@ -169,7 +169,7 @@ public class LabItem : MonoBehaviour {
 		}
 	}
 
-    public void SetLockState(int iItemID)
+    public void SetLockState(int iIndex)
     {
         Has.SetActive(false);
         Lock.SetActive(true);
