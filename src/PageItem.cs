@@ -21,10 +21,10 @@ public class PageItem : MonoBehaviour {
         for (int i = 0; i < iItemCount; i++)
         {
             // Children must be named LabItem_001, LabItem_002 and so on; a missing name leaves
-            // Item null and GetComponent throws.
+            // trItem null and GetComponent throws.
             string strTemp = "LabItem_" + (i + 1).ToString("000");
-            Transform Item = trItemList.FindChild(strTemp);
-            LabItem pLabItem = Item.GetComponent<LabItem>();
+            Transform trItem = trItemList.FindChild(strTemp);
+            LabItem pLabItem = trItem.GetComponent<LabItem>();
             if (pLabItem != null)
             {
                 listLabItem.Add(pLabItem);
