@@ -146,8 +146,8 @@ public class SceneGameTutorial : MonoBehaviour {
 
     public bool DoingOfficeTutorial()
     {
-        // Relies on every office ID being numerically at or above 06001 and every game ID below
-        // it. A new game phase numbered above 06000 would be reported as office.
+        // Relies on every office step coming after every game step in TUTORIAL_GAME_SEQUENCE,
+        // whatever number its eTutorialID name shows. A game step added after them would count as office.
         return seqMng.GetCurrentActionID() >= (int)eTutorialID.eTutorialID_06001;
     }
 
@@ -460,10 +460,9 @@ public class SceneGameTutorial : MonoBehaviour {
     IEnumerator DelayNextAction(float fDelay)
     {
         yield return new WaitForSeconds(fDelay);
-        // Advances to the numerically next tutorial ID, not to the next action in AddAction order.
-        // The enum values must therefore run consecutively within each tutorial. For example, _003
-        // is registered right before _03021, yet 03003 + 1 reaches whatever action holds 03004's
-        // predecessor slot, so the enum numbering alone decides what runs next.
+        // Advances to the next step by value, not to the next action in AddAction order, nor to
+        // the next number in an eTutorialID name: eTutorialID_03003 (phase_game_003) moves on to
+        // eTutorialID_03021 (phase_game_004).
         seqMng.ChangeAction(seqMng.GetCurrentActionID() + 1);
     }
 
