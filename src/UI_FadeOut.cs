@@ -12,7 +12,7 @@ public class UI_FadeOut : MonoBehaviour {
 	public Image TargetImage;
 
 	float fTime;
-	Color fCurColor = Color.white;
+	Color CurColor = Color.white;
 
 	float fCurValue;
 	float fStartValue;
@@ -22,8 +22,8 @@ public class UI_FadeOut : MonoBehaviour {
     // Use this for initialization
     void Start () 
 	{
-		fCurColor = TargetImage.color;
-		fStartValue = fCurColor.a;
+		CurColor = TargetImage.color;
+		fStartValue = CurColor.a;
 	}
 
 
@@ -38,9 +38,9 @@ public class UI_FadeOut : MonoBehaviour {
 
 
 			fCurValue = CommonClass.easeOutCirc(fStartValue, 0.0f, fTime);
-			fCurColor = TargetImage.color;
-			fCurColor.a = fCurValue;
-			TargetImage.color = fCurColor;
+			CurColor = TargetImage.color;
+			CurColor.a = fCurValue;
+			TargetImage.color = CurColor;
 
 		}
 	}

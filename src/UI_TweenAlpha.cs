@@ -16,7 +16,7 @@ public class UI_TweenAlpha : MonoBehaviour {
 	bool bFadeOut = false;
 
 	float fTime;
-	Color fCurColor = Color.white;
+	Color CurColor = Color.white;
 
 	float fCurValue;
 	float fStartValue = 1.0f;
@@ -26,7 +26,7 @@ public class UI_TweenAlpha : MonoBehaviour {
     void Start () 
 	{
 		// Forces opaque white at start, replacing the image's own color.
-		TargetImage.color = fCurColor;
+		TargetImage.color = CurColor;
 
 		if (bAutoPlay == true)
 		{
@@ -48,9 +48,9 @@ public class UI_TweenAlpha : MonoBehaviour {
 			// On reaching 1, alpha snaps to the end value so the fade always finishes exactly.
 			if (fTime >= 1.0f)
 			{
-				fCurColor = TargetImage.color;
-				fCurColor.a = fEndValue;
-				TargetImage.color = fCurColor;
+				CurColor = TargetImage.color;
+				CurColor.a = fEndValue;
+				TargetImage.color = CurColor;
 				// FadeOut resets fTime and swaps the start and end values, so the next frame runs
 				// the other way.
 				if (bAutoPlay == true)
@@ -65,9 +65,9 @@ public class UI_TweenAlpha : MonoBehaviour {
 			else
 			{
 				fCurValue = CommonClass.easeOutCirc(fStartValue, fEndValue, fTime);
-				fCurColor = TargetImage.color;
-				fCurColor.a = fCurValue;
-				TargetImage.color = fCurColor;
+				CurColor = TargetImage.color;
+				CurColor.a = fCurValue;
+				TargetImage.color = CurColor;
 			}
 		}
 
@@ -78,9 +78,9 @@ public class UI_TweenAlpha : MonoBehaviour {
 
 			if (fTime >= 1.0f)
 			{
-				fCurColor = TargetImage.color;
-				fCurColor.a = fEndValue;
-				TargetImage.color = fCurColor;
+				CurColor = TargetImage.color;
+				CurColor.a = fEndValue;
+				TargetImage.color = CurColor;
 
 				if (bAutoPlay == true)
 				{
@@ -94,9 +94,9 @@ public class UI_TweenAlpha : MonoBehaviour {
 			else
 			{
 				fCurValue = CommonClass.easeOutCirc(fStartValue, fEndValue, fTime);
-				fCurColor = TargetImage.color;
-				fCurColor.a = fCurValue;
-				TargetImage.color = fCurColor;
+				CurColor = TargetImage.color;
+				CurColor.a = fCurValue;
+				TargetImage.color = CurColor;
 			}
 		}
 	}
